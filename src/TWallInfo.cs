@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public struct TWallInfo
+{
+    public Animator[] pWallAnimator;
+    public GameObject[] pWallExplosion;
+}
