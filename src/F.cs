@@ -96,7 +96,7 @@ public class F : MonoBehaviour
 	/// <summary>
 	/// A null attribute throws inside the try, so missing attributes fall back to defVal.
 	/// </summary>
-	public static string TryParseString(XmlAttribute attr, string defVal)
+	public static string TryParseString(XmlAttribute attr, string defVal = "")
 	{
 		try {
 			return attr.Value;

@@ -63,7 +63,7 @@ public class s_Awards : MonoBehaviour
 	/// Shows at most one pop-up per call; the next one is triggered from s_Award_New.FinishEvent.
 	/// Only awards 0 to 8 are checked, so award 9 never raises a pop-up here.
 	/// </summary>
-	public static void CheckForNewAwards(GameObject prefab)
+	public static void CheckForNewAwards(GameObject prefab = null)
 	{
 		if (s_Common.isNewAwardNow == 0)
 		{

@@ -431,7 +431,7 @@ public class s_Button : MonoBehaviour
                                                             s_StoryCommon sa = owner.GetComponent<s_StoryCommon>();
                                                             if (sa != null)
                                                             {
-                                                                if (sa.kind == TStoryAnimationKind.Outro)
+                                                                if (sa.kind == TStoryKind.Outro)
                                                                 {
                                                                     s_Fade.ChangeScene("Map", "slow", false);
                                                                 }

@@ -82,7 +82,7 @@ public class s_EnergyBlock : MonoBehaviour {
 		
 		Destroy(gameObject);
 
-		if (s_LevelOptions.instance.mission == TMission.BreakReactors) {	
+		if (s_LevelOptions.instance.mission == TMission.EnergyBlocks) {	
 			s_Player.quest_objects_left--;
 			s_Game_GUI.instance.UpdateTask0Value(s_Player.quest_objects_left);
 		}

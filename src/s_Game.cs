@@ -508,7 +508,7 @@ public class s_Game : MonoBehaviour {
 			catProps = levOpt.levelCats[i];
 			
 			if(!catProps.droped){
-				if (catProps.cond_name==TCatCondition.Place){
+				if (catProps.cond_name==TCatCondition.Start_level){
 					if (catProps.dropPosition.dropAtPos && catProps.dropPosition.x!=-1){
 						catProps.droped = true;
 						catProps.shadow = false;
@@ -997,7 +997,7 @@ public class s_Game : MonoBehaviour {
 		if (levOpt!=null){
 			// Only these mission types end in a win once no quest objects are left; other missions
 			// are not checked here.
-			if (levOpt.mission == TMission.Destroy_everything || levOpt.mission == TMission.Nestlings || levOpt.mission == TMission.SeaNestlings || levOpt.mission == TMission.Fire || levOpt.mission == TMission.Boxes){
+			if (levOpt.mission == TMission.EnergyBlocks || levOpt.mission == TMission.Nestlings || levOpt.mission == TMission.SeaNestlings || levOpt.mission == TMission.Fire || levOpt.mission == TMission.Boxes){
 				if (s_Player.quest_objects_left <= 0){
 					sGameGui.sResultMsg.Open(true);
 				}

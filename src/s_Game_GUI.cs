@@ -146,7 +146,7 @@ public class s_Game_GUI : MonoBehaviour {
 				this.task_gold_icons[n].SetActive(false);
 		}
 
-		if (sLevOpt.mission == TMission.Normal)
+		if (sLevOpt.mission == TMission.EnergyBlocks)
 			this.task_main_icons[0].SetActive(true);
 		else if (sLevOpt.mission == TMission.Nestlings)
 			this.task_main_icons[1].SetActive(true);

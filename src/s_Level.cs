@@ -1,12 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public struct TLine
-{
-    public int A;
-    public int B;
-}
-
 /// <summary>
 /// Holds the tile grid built from the level object's children, each "Line" child giving one row.
 /// Map has a one-cell border on every side, so playable cells run from 1 to width-2 and 1 to
@@ -630,7 +624,7 @@ public class s_Level : MonoBehaviour
                 if (PlatformCreatedAndEnabled(x, y))
                 {
                     s_Platform platform = Map[x, y];
-                    if ((sLevOpt.mission == TMission.Nestlings && platform.kind == 21) || (sLevOpt.mission == TMission.SeaNestlings && platform.kind == 31))
+                    if ((sLevOpt.mission == TMission.EnergyBlocks && platform.kind == 21) || (sLevOpt.mission == TMission.SeaNestlings && platform.kind == 31))
                     {
                         result += 1;
                     }

@@ -648,7 +648,7 @@ public class s_Text
             txt.text = result_tasks_1[nameAsInt].text; }
 
         else if (
-            taskName == TTaskName.Outlaw || 
+            taskName == TTaskName.Moves || 
             taskName == TTaskName.MatchCats || 
             taskName == TTaskName.ClearField || 
             taskName == TTaskName.FigureMoves || 
