@@ -157,6 +157,8 @@ namespace UnityEngine
 
         public void Stop() => player.Stop();
 
+        internal bool Busy => live && player.playing && !player.clip.loop && Time.timeScale > 0f;
+
         internal override void Enabled()
         {
             if (playAutomatically && m_Clip != null && !playedWhileOff) Play(m_Clip.name);
@@ -204,6 +206,9 @@ namespace UnityEngine
         }
 
         public void Update(float deltaTime) => player.Advance(deltaTime * speed, go);
+
+        internal bool Busy => live && player.playing && !player.clip.loop && speed > 0f
+            && (updateMode == AnimatorUpdateMode.UnscaledTime || Time.timeScale > 0f);
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(player.state);
 

@@ -40,6 +40,10 @@ namespace UnityEngine
         }
 
         public static void RegisterScene(string name, Action builder) => scenes[name] = builder;
+
+        // True while a scene load is pending or a clip that ends is playing.
+        public static bool Busy
+            => pendingScene != null || components.Any(c => !c.destroyed && (c is Animation a && a.Busy || c is Animator m && m.Busy));
         public static void LoadScene(string name) => Load(name, null);
         public static void Press(string button) => pressedNext.Add(button);
 
@@ -124,6 +128,9 @@ namespace UnityEngine
             QuitRequested = false;
             Messages.Clear();
             Time.timeScale = 1f;
+            Screen.SetResolution(1920, 1080, true);
+            Cursor.visible = true;
+            Application.systemLanguage = SystemLanguage.English;
             Time.total = 0;
             Time.frameCount = 0;
             ActiveScene = "";

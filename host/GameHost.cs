@@ -1,0 +1,62 @@
+// The engine's part at start-up: the data folder, the scenes, the first scene and the game's
+// [RuntimeInitializeOnLoadMethod] methods, as the player does before the first frame.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class GameHost
+{
+    static List<KeyValuePair<FieldInfo, object>> statics;
+
+    public static string RepoRoot
+    {
+        get
+        {
+            var dir = new DirectoryInfo(AppContext.BaseDirectory);
+            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "src", "Game.csproj"))) dir = dir.Parent;
+            return dir != null ? dir.FullName : Directory.GetCurrentDirectory();
+        }
+    }
+
+    // Starts the game as a new run of the player: engine state and the game's static fields as at
+    // launch, the data folder (src/ unless given), the boot scene loaded.
+    public static void Start(string dataPath = null)
+    {
+        ResetStatics();
+        EngineHost.Reset();
+        Application.dataPath = dataPath ?? Path.Combine(RepoRoot, "src");
+        CommonScenes.Register();
+        MenuScene.Register();
+        EngineHost.LoadScene("Boot");
+        foreach (Type t in typeof(s_Common).Assembly.GetTypes())
+            foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>() != null) m.Invoke(null, null);
+    }
+
+    // The game keeps its state in static fields; a second start in one process (the tests) puts
+    // them back as they were at the first, as a new process would have them.
+    static void ResetStatics()
+    {
+        if (statics == null)
+        {
+            statics = new List<KeyValuePair<FieldInfo, object>>();
+            foreach (Type t in typeof(s_Common).Assembly.GetTypes())
+                if (!t.ContainsGenericParameters)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                        if (!f.IsLiteral && !f.IsInitOnly) statics.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
+            return;
+        }
+        foreach (var s in statics) s.Key.SetValue(null, Copy(s.Value));
+    }
+
+    static object Copy(object value)
+    {
+        if (value is Array a) return a.Clone();
+        if (value is IList list && value.GetType().IsGenericType) return Activator.CreateInstance(value.GetType(), list);
+        return value;
+    }
+}

@@ -1,0 +1,74 @@
+// What the host prints: the active scene, the texts shown, the open windows, the music and the
+// player, as lines; after each command the lines that changed.
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using TMPro;
+
+public static class HostScreen
+{
+    // Windows that stay in place when closed (their close animation takes them out of view).
+    static readonly Dictionary<string, FieldInfo> panels = new Dictionary<string, FieldInfo>
+    {
+        { "ChooseProfile", typeof(s_Common).GetField("isChooseProfileNow") },
+        { "IGM", typeof(s_Common).GetField("isIgmNow") },
+    };
+
+    public static List<string> Snapshot()
+    {
+        var lines = new List<string> { "scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name };
+        foreach (FieldInfo f in typeof(s_Common).GetFields(BindingFlags.Public | BindingFlags.Static))
+            if (f.FieldType == typeof(int) && f.Name.StartsWith("is") && (int)f.GetValue(null) != 0)
+                lines.Add("state " + f.Name + "=" + f.GetValue(null));
+        foreach (GameObject go in EngineHost.AllObjects)
+        {
+            var t = go.GetComponent<TMP_Text>();
+            if (t == null || !go.activeInHierarchy || string.IsNullOrEmpty(t.text) || t.color.a <= 0f || Hidden(go.transform)) continue;
+            Transform label = go.name == "caption" && go.transform.parent != null ? go.transform.parent : go.transform;
+            string name = label.parent != null ? label.parent.name + "/" + label.name : label.name;
+            var button = label.GetComponent<s_Button>();
+            lines.Add("text " + name + ": " + t.text.Replace("\n", " / ") + (button != null && !button.enabled ? " (disabled)" : ""));
+        }
+        foreach (GameObject go in EngineHost.AllObjects)
+        {
+            var r = go.GetComponent<SpriteRenderer>();
+            if (r != null && go.activeInHierarchy && r.sprite != null && r.sprite.texture != null) lines.Add("image " + r.sprite.texture.name);
+        }
+        if (s_Audio.instance != null)
+        {
+            var a = s_Audio.instance;
+            if (a.music.index >= 0 && a.music.music[a.music.index].isPlaying)
+                lines.Add("music " + Name(a.music.music[a.music.index].clip) + (a.mus_lowPass[a.music.index].enabled ? " (low-pass)" : ""));
+            if (a.ambience.index >= 0 && a.ambience.ambience[a.ambience.index].isPlaying)
+                lines.Add("ambience " + Name(a.ambience.ambience[a.ambience.index].clip));
+            float music, sfx;
+            if (a.mixer.GetFloat("musicVolume", out music) && a.mixer.GetFloat("sfxVolume", out sfx))
+                lines.Add(string.Format("volume music {0:0.#} dB, sound {1:0.#} dB", music, sfx));
+        }
+        if (s_Common.isOptionsNow != 0)
+            lines.Add(string.Format("options music={0:0.##} sound={1:0.##} fullscreen={2} cursor={3} tutorial={4}",
+                s_SaveData.music, s_SaveData.sfx, s_SaveData.fullscreen, s_SaveData.cursor, s_SaveData.tutorial));
+        if (s_SaveData.players.Count > 0)
+            lines.Add("player " + (s_SaveData.GetProfilesCount() > 0 ? s_Player.playername : "(none)") + ", profiles " + s_SaveData.GetProfilesCount());
+        if (s_ChooseProfile.instance != null && s_Common.isChooseProfileNow != 0 && s_ChooseProfile.instance.chosenProfile >= 0)
+            lines.Add("chosen " + s_ChooseProfile.instance.names[s_ChooseProfile.instance.chosenProfile]);
+        if (EngineHost.QuitRequested) lines.Add("quit");
+        return lines;
+    }
+
+    static bool Hidden(Transform t)
+    {
+        for (; t != null; t = t.parent)
+            if (panels.TryGetValue(t.name, out FieldInfo f) && (int)f.GetValue(null) == 0) return true;
+        return false;
+    }
+
+    static string Name(Object o) => o != null ? o.name : "(none)";
+
+    public static void PrintChanges(List<string> before, List<string> after)
+    {
+        foreach (string line in before.Except(after)) System.Console.WriteLine("- " + line);
+        foreach (string line in after.Except(before)) System.Console.WriteLine("+ " + line);
+    }
+}
