@@ -31,6 +31,9 @@ public static class GameHost
         Application.dataPath = dataPath ?? Path.Combine(RepoRoot, "src");
         CommonScenes.Register();
         MenuScene.Register();
+        MapScene.Register();
+        StoryScenes.Register();
+        LevelScene.Register();
         EngineHost.LoadScene("Boot");
         foreach (Type t in typeof(s_Common).Assembly.GetTypes())
             foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))

@@ -53,6 +53,8 @@ public static class HostScreen
             lines.Add("player " + (s_SaveData.GetProfilesCount() > 0 ? s_Player.playername : "(none)") + ", profiles " + s_SaveData.GetProfilesCount());
         if (s_ChooseProfile.instance != null && s_Common.isChooseProfileNow != 0 && s_ChooseProfile.instance.chosenProfile >= 0)
             lines.Add("chosen " + s_ChooseProfile.instance.names[s_ChooseProfile.instance.chosenProfile]);
+        MapScene.Describe(lines);
+        LevelScene.Describe(lines);
         if (EngineHost.QuitRequested) lines.Add("quit");
         return lines;
     }
