@@ -86,6 +86,7 @@ static class MenuScene
         en.anim = Animator(go, Loop("en_idle"), Clip("en_open", 0.3f, "OpenEvent"), Clip("en_close", 0.3f, "CloseEvent"));
         en.title = Text("title", go.transform, 0f, 1f).gameObject;
         en.txt = Text("name", go.transform);
+        en.txt.fontSize = 18f;
         en.inputFld = Obj("input", go.transform).AddComponent<InputField>();
         en.inputFld.onValueChanged.AddListener(value => en.ValueChanged());
         var blink = SprObj("blink", go.transform);

@@ -51,8 +51,12 @@ public static class HostScreen
                 s_SaveData.music, s_SaveData.sfx, s_SaveData.fullscreen, s_SaveData.cursor, s_SaveData.tutorial));
         if (s_SaveData.players.Count > 0)
             lines.Add("player " + (s_SaveData.GetProfilesCount() > 0 ? s_Player.playername : "(none)") + ", profiles " + s_SaveData.GetProfilesCount());
-        if (s_ChooseProfile.instance != null && s_Common.isChooseProfileNow != 0 && s_ChooseProfile.instance.chosenProfile >= 0)
-            lines.Add("chosen " + s_ChooseProfile.instance.names[s_ChooseProfile.instance.chosenProfile]);
+        var cp = s_ChooseProfile.instance;
+        if (cp != null && s_Common.isChooseProfileNow != 0)
+        {
+            if (cp.chosenProfile >= 0) lines.Add("chosen " + cp.names[cp.chosenProfile]);
+            if (cp.lightObj.activeSelf) lines.Add("lighted " + cp.namesText.First(t => t.transform.position.y == cp.lightTr.position.y).text);
+        }
         MapScene.Describe(lines);
         LevelScene.Describe(lines);
         if (EngineHost.QuitRequested) lines.Add("quit");
