@@ -89,7 +89,7 @@ static class CommonScenes
         audio.sfx = (TSfxNames)sfx;
         object clips = new TClips();
         foreach (FieldInfo f in typeof(TClips).GetFields())
-            f.SetValue(clips, new[] { Sound(f.Name + "_0"), Sound(f.Name + "_1"), Sound(f.Name + "_2") });
+            f.SetValue(clips, Numbered(f.Name + "_", 8));
         audio.clips = (TClips)clips;
         var ambRoot = Obj("Ambience", go.transform);
         audio.ambience = new TAmbience { index = -1, ambience = new[] {
@@ -116,7 +116,7 @@ static class CommonScenes
     static AudioClip[] Numbered(string name, int count)
     {
         var list = new AudioClip[count];
-        for (int i = 0; i < count; i++) list[i] = Sound(name + i, 60f);
+        for (int i = 0; i < count; i++) list[i] = Sound(name + i, name.StartsWith("clip") ? 1f : 60f);
         return list;
     }
 

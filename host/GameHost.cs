@@ -23,18 +23,22 @@ public static class GameHost
     }
 
     // Starts the game as a new run of the player: engine state and the game's static fields as at
-    // launch, the data folder (src/ unless given), the boot scene loaded.
-    public static void Start(string dataPath = null)
+    // launch, the data folder (src/ unless given), the boot scene loaded. The options:
+    // --external-sound (sounds from "Sound And Music/" beside the data folder),
+    // --benchmark [textmesh] (the Benchmark03 scene instead of the game).
+    public static void Start(string dataPath = null, params string[] options)
     {
         ResetStatics();
         EngineHost.Reset();
         Application.dataPath = dataPath ?? Path.Combine(RepoRoot, "src");
+        s_Common.loadSoundDataFromExternalFiles = options.Contains("--external-sound");
+        BenchScene.Register(options.Contains("textmesh") ? 1 : 0);
         CommonScenes.Register();
         MenuScene.Register();
         MapScene.Register();
         StoryScenes.Register();
         LevelScene.Register();
-        EngineHost.LoadScene("Boot");
+        EngineHost.LoadScene(options.Contains("--benchmark") ? "Benchmark03" : "Boot");
         foreach (Type t in typeof(s_Common).Assembly.GetTypes())
             foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 if (m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>() != null) m.Invoke(null, null);

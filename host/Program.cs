@@ -15,7 +15,7 @@ public static class Program
     public static int Main(string[] args)
     {
         EngineHost.Logged += message => Console.WriteLine("! " + message);
-        GameHost.Start();
+        GameHost.Start(null, args);
         var shown = new List<string>();
         shown = Run(shown);
         string line;

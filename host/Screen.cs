@@ -32,6 +32,8 @@ public static class HostScreen
         }
         foreach (GameObject go in EngineHost.AllObjects)
         {
+            var mesh = go.GetComponent<TextMesh>();
+            if (mesh != null && go.activeInHierarchy) lines.Add("text " + go.name + ": " + mesh.text);
             var r = go.GetComponent<SpriteRenderer>();
             if (r != null && go.activeInHierarchy && r.sprite != null && r.sprite.texture != null) lines.Add("image " + r.sprite.texture.name);
         }

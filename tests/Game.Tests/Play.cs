@@ -12,12 +12,28 @@ public sealed class Play : IDisposable
     public readonly string Home;
     public List<string> Screen;
 
-    public Play(string home = null, string dataPath = null)
+    public Play(string home = null, string dataPath = null, params string[] options)
     {
         Home = home ?? Directory.CreateTempSubdirectory("game").FullName;
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Home);
-        GameHost.Start(dataPath);
+        GameHost.Start(dataPath, options);
         Screen = Program.Run(new List<string>());
+    }
+
+    // A folder holding a data folder "Data" with the bundled texts, for files put beside it.
+    public static string NewRoot()
+    {
+        string root = Directory.CreateTempSubdirectory("game").FullName;
+        string texts = Path.Combine(root, "Data", "Resources", "tData", "Common");
+        Directory.CreateDirectory(texts);
+        File.Copy(Path.Combine(GameHost.RepoRoot, "src", "Resources", "tData", "Common", "en.xml"), Path.Combine(texts, "en.xml"));
+        return root;
+    }
+
+    public static void Write(string root, string path, string text)
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(root, path)));
+        File.WriteAllText(Path.Combine(root, path), text);
     }
 
     // A typed command, then frames until the screen is still.

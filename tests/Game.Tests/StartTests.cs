@@ -42,16 +42,13 @@ public class BootAndMenuTests
     [Fact]
     public void BootChainShowsTheLogosAndTheLoadingProgressOnTheWayToTheMenu()
     {
-        string root = System.IO.Directory.CreateTempSubdirectory("game").FullName;
-        string data = Path.Combine(root, "Data");
-        Directory.CreateDirectory(Path.Combine(data, "Resources", "tData", "Common"));
-        File.Copy(Path.Combine(GameHost.RepoRoot, "src", "Resources", "tData", "Common", "en.xml"), Path.Combine(data, "Resources", "tData", "Common", "en.xml"));
+        string root = Play.NewRoot();
         Directory.CreateDirectory(Path.Combine(root, "Logos"));
         var png = new byte[33];
         new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 0, 64, 0, 0, 0, 32 }.CopyTo(png, 0);
         File.WriteAllBytes(Path.Combine(root, "Logos", "logo_0.png"), png);
         System.Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", root);
-        GameHost.Start(data);
+        GameHost.Start(Path.Combine(root, "Data"));
 
         var scenes = new System.Collections.Generic.List<string>();
         bool logo = false, progress = false;
