@@ -81,7 +81,7 @@ public static class Program
 
     // The object shown under this name or path end, the last made first.
     public static GameObject FindShown(string name)
-        => EngineHost.AllObjects.LastOrDefault(o => o.activeInHierarchy && (o.name == name || Path(o).EndsWith("/" + name)));
+        => EngineHost.AllObjects.LastOrDefault(o => o.activeInHierarchy && (o.name == name || ("/" + Path(o)).EndsWith("/" + name)));
 
     static string Path(GameObject go)
     {

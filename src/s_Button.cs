@@ -425,13 +425,13 @@ public class s_Button : MonoBehaviour
                                                         if (owner.name == "Scenes")
                                                         {
                                                             // Story scene buttons act whatever their kind. The
-                                                            // outro goes back to the map; any other story goes
+                                                            // intro goes on to the map; any other story goes
                                                             // to the credits and then on to the main menu.
                                                             s_Common.isStoryNow = 0;
                                                             s_StoryCommon sa = owner.GetComponent<s_StoryCommon>();
                                                             if (sa != null)
                                                             {
-                                                                if (sa.kind == TStoryKind.Outro)
+                                                                if (sa.kind == TStoryKind.Intro)
                                                                 {
                                                                     s_Fade.ChangeScene("Map", "slow", false);
                                                                 }
