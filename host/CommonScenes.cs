@@ -25,6 +25,7 @@ static class CommonScenes
         fade.fade_rect = SprObj("fade_rect", fadeObj.transform);
         fade.anim = Animator(fadeObj, Clip("Fade_idle", 0f), Clip("Fade_out_middle", 0.3f, "OnHide"),
             Clip("Fade_out_slow", 0.6f, "OnHide"), Clip("Fade_in_startlevel", 0.3f, "OnShow"));
+        fade.anim.updateMode = AnimatorUpdateMode.UnscaledTime;   // the pause menu leaves with the game stopped
         sCommon.sFade = fade;
         sCommon.messages = Messages();
         sCommon.pNewAward = NewAward();

@@ -15,6 +15,8 @@ public static class Program
     public static int Main(string[] args)
     {
         EngineHost.Logged += message => Console.WriteLine("! " + message);
+        int at = Array.IndexOf(args, "--level");
+        if (at >= 0 && at + 1 < args.Length) LevelScene.Grid = System.IO.File.ReadAllText(args[at + 1]);
         GameHost.Start();
         var shown = new List<string>();
         shown = Run(shown);
@@ -44,8 +46,14 @@ public static class Program
         string arg = w.Length > 1 ? w[1].Trim() : "";
         switch (w[0])
         {
+            case "cell":
+                return LevelScene.Cell(arg, true);
+            case "level":
+                int level;
+                return int.TryParse(arg, out level) ? LevelScene.Open(level) : "level N";
             case "click":
             case "over":
+                if (w[0] == "over" && arg.Contains(' ')) return LevelScene.Cell(arg, false);
                 if (arg.Length > 0)
                 {
                     GameObject go = FindShown(arg);
@@ -76,7 +84,7 @@ public static class Program
                 EngineHost.Step(n);
                 return null;
         }
-        return "commands: click [NAME], over NAME, key KEY, type TEXT, frames N, look, quit";
+        return "commands: click [NAME], over NAME, cell X Y, over X Y, level N, key KEY, type TEXT, frames N, look, quit";
     }
 
     // The object shown under this name or path end, the last made first.
@@ -114,7 +122,7 @@ public static class Program
             }
             same = now.SequenceEqual(last) ? same + 1 : 0;
             last = now;
-            if (same >= StillFrames && !EngineHost.Busy) break;
+            if (same >= StillFrames && !EngineHost.Busy && !LevelScene.Moving) break;
         }
         HostScreen.PrintChanges(shown, last);
         return last;
