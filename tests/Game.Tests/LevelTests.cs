@@ -115,7 +115,8 @@ public class LevelTests
         Assert.True(play.Shows("scene Location_3") && play.Shows("result medal 1") && play.Shows("text ResultMessage/task_state: Not completed"));
         play.Do("click Continue");
         Assert.True(s_Player.gameWasFinished && s_SaveData.players[0].gameWasFinished);
-        Assert.Equal("Story_Outro", s_Loading.newScene);
+        // The outro plays on to the credits; any other level's Continue goes to the map.
+        Assert.True(play.Shows("scene Credits"));
     }
 
     [Fact]
