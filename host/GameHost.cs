@@ -25,6 +25,7 @@ public static class GameHost
     // Starts the game as a new run of the player: engine state and the game's static fields as at
     // launch, the data folder (src/ unless given), the boot scene loaded. The options:
     // --external-sound (sounds from "Sound And Music/" beside the data folder),
+    // --screenshot-mode (Fire3 hides and shows the interface),
     // --benchmark [textmesh] (the Benchmark03 scene instead of the game).
     public static void Start(string dataPath = null, params string[] options)
     {
@@ -32,6 +33,7 @@ public static class GameHost
         EngineHost.Reset();
         Application.dataPath = dataPath ?? Path.Combine(RepoRoot, "src");
         s_Common.loadSoundDataFromExternalFiles = options.Contains("--external-sound");
+        s_Common.bgScreenshotMode = options.Contains("--screenshot-mode");
         BenchScene.Register(options.Contains("textmesh") ? 1 : 0);
         CommonScenes.Register();
         MenuScene.Register();

@@ -33,3 +33,48 @@ public class ExtrasTests
             && t.alignment == TMPro.TextAlignmentOptions.Center));
     }
 }
+
+// Jobs 18 and 19: sound and keys.
+public class SoundAndKeysTests
+{
+    static Play Anna(params string[] options) => new Play(null, null, options).Do("type Anna", "click EnterName/Ok");
+
+    [Fact]
+    public void MusicAndAmbienceFollowTheScenesEffectsPlayAndThePauseMutesThem()
+    {
+        var play = Anna().Do("click Options");
+        Assert.True(s_Audio.instance.sfx.sfx_button_click.isPlaying);
+        LevelScene.Grid = LevelScene.DefaultGrid;
+        Assert.Null(LevelScene.Open(0));
+        while (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "Location_0") EngineHost.Step();
+        EngineHost.Step(25);
+        // The menu's ambience fades out while the location's fades in, one unit a second.
+        AudioSource[] amb = s_Audio.instance.ambience.ambience;
+        AudioSource now = amb[s_Audio.instance.ambience.index], before = amb[1 - s_Audio.instance.ambience.index];
+        Assert.True(now.clip.name == "ambience_game_0" && now.volume > 0.4f && now.volume < 0.6f);
+        Assert.True(before.clip.name == "ambience_menu" && before.isPlaying && before.volume < 0.6f);
+        play.Screen = Program.Run(play.Screen);
+        Assert.True(play.Shows("music music_game_0") && !before.isPlaying);
+        play.Do("click", "click", "click", "key Cancel");
+        Assert.True(play.Shows("music music_game_0 (low-pass)") && !now.isPlaying);
+        play.Do("click IGM/Continue");
+        Assert.True(play.Shows("music music_game_0") && now.isPlaying);
+    }
+
+    [Fact]
+    public void CancelGoesBackAndFire3HidesTheInterfaceInScreenshotMode()
+    {
+        var play = Anna("--screenshot-mode");
+        s_Player.levels[0] = 1;
+        // On the map the interface is hidden for good: the hidden "Levels" can no longer be found.
+        play.Do("click Play", "key Fire3");
+        Assert.False(play.Shows("text Map_GUI/title: Map") || GameObject.Find("Levels") != null);
+        play.Do("key Cancel");
+        Assert.True(play.Shows("scene MainMenu"));
+        LevelScene.Grid = LevelScene.DefaultGrid;
+        play.Do("level 0", "click", "click", "click", "key Fire3");
+        Assert.False(play.Shows("text Game_GUI/level: Level 1"));
+        play.Do("key Fire3");
+        Assert.True(play.Shows("text Game_GUI/level: Level 1"));
+    }
+}
