@@ -236,6 +236,7 @@ B3 B3 .  E4 R
         opt.levelMusic = new[] { new TLevelMusic(location, 0) };
         opt.levelCats = new List<TLevelCat>();
         var rows = new List<string[]>();
+        var tutorial = new List<string[]>();
         foreach (string raw in grid.Split('\n'))
         {
             string[] w = raw.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
@@ -253,6 +254,7 @@ B3 B3 .  E4 R
                 case "music": opt.levelMusic = new[] { new TLevelMusic(n[0], 0) }; break;
                 case "bounded": opt.boundedBird = new TRandomObject(n[0], n[1], n[2]); break;
                 case "crows": opt.crows = new TRandomObject(n[0], n[1], n[2]); break;
+                case "tutorial": case "step": tutorial.Add(w); break;
                 default: throw new FormatException("level grid: unknown line '" + raw.Trim() + "'");
             }
         }
@@ -266,6 +268,7 @@ B3 B3 .  E4 R
             line.tag = "Line";
             for (int x = 0; x < width; x++) Platform(line.transform, x - (width - 1) / 2f, x < rows[y].Length ? rows[y][x] : "-");
         }
+        Tutorials.Level(root, tutorial);
         var lo = root.AddComponent<s_LevelObject>();
         lo.startAnimClip = Clip("level_start", 1f, "FinishStartAnimationEvent");
         lo.anim = Anim(root, false, lo.startAnimClip);

@@ -35,6 +35,7 @@ static class MapScene
         Button("Awards", gui.transform, TButtonKind.Awards, -11f, 1f, gui);
         mapGui.optionsObj = MenuScene.Options(gui.transform, 14f, 0f);
         mapGui.sAwards = awards = Awards(gui.transform);
+        Tutorials.Map(gui.transform);
     }
 
     // "Levels" holds one child per location and under it that location's markers, in level order,

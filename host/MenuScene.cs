@@ -98,11 +98,13 @@ static class MenuScene
     }
 
     // The options window at (x, y), inactive until a menu opens it; its collider, tagged
-    // "Options", keeps clicks inside it from closing it.
+    // "Options", keeps clicks inside it from closing it. Its controls have colliders for both
+    // raycasts: the menus cast in 3D, the levels in 2D.
     public static GameObject Options(Transform parent, float x, float y)
     {
         var go = Inactive(Obj("Options", parent, x, y));
         Box(go, 8f, 8f, "Options");
+        Box2D(go, 8f, 8f);
         var anim = Animator(go, Clip("options_idle", 0f), Clip("options_open", 0.3f, "OpenEvent"), Clip("options_close", 0.3f, "CloseEvent"));
         var o = go.AddComponent<s_Options>();
         o.anim = anim;
@@ -127,6 +129,7 @@ static class MenuScene
     {
         var go = Obj(name, parent, 1f, y);
         Box(go, 4f, 0.5f, "Trackbar");
+        Box2D(go, 4f, 0.5f);
         var tb = go.AddComponent<s_TrackBar>();
         tb.isMusic = music;
         tb.knobTr = SprObj("knob", go.transform).transform;
@@ -138,6 +141,7 @@ static class MenuScene
     {
         var go = Obj(name, parent, x, -1f);
         Box(go, 0.6f, 0.6f, "Checkbox");
+        Box2D(go, 0.6f, 0.6f);
         var box = SprObj("box", go.transform);
         var light = Inactive(SprObj("light", go.transform));
         var cb = go.AddComponent<s_CheckBox>();

@@ -78,3 +78,43 @@ public class SoundAndKeysTests
         Assert.True(play.Shows("text Game_GUI/level: Level 1"));
     }
 }
+
+// Job 16: the tutorial.
+public class TutorialTests
+{
+    const string Grid = "task Moves 12\neggs 0\ntutorial Match\nstep LevelClick 5,3\nstep LevelClick 3,1\nstep Click\n"
+        + "B1 B1 . B2 A\n. . . . .\nB2 . - . B1\n. . . . .\nB3 B3 . E4 R\n";
+
+    [Fact]
+    public void LevelTutorialShowsItsStepsWithArrowsAndLetsOnlyTheirClicksThrough()
+    {
+        var play = new Play().Do("type Anna", "click EnterName/Ok");
+        LevelScene.Grid = Grid;
+        play.Do("level 0", "click");
+        Assert.True(play.Shows("text Tutorial_0/text: Click a bird to pick it.") && play.Shows("arrow over 5,3"));
+        play.Do("cell 1 1");
+        Assert.False(play.Shows("selected 1,1"));
+        play.Do("cell 5 3");
+        Assert.True(play.Shows("selected 5,3") && play.Shows("arrow over 3,1") && play.Shows("text Tutorial_1/text: Now click a free platform to move it there."));
+        play.Do("cell 3 1");
+        Assert.True(play.Shows("score 45, moves 1, quest 1 of 1, gold task open") && play.Shows("state isTutorialNow=2"));
+        play.Do("click");
+        Assert.Equal(0, s_Common.isTutorialNow);
+        Assert.True(s_Tutorial.instance == null);
+    }
+
+    [Fact]
+    public void MapTutorialHoldsBackOtherButtonsAndTheCheckboxTurnsTutorialsOff()
+    {
+        var play = new Play().Do("type Anna", "click EnterName/Ok", "click Play", "click Menu");
+        Assert.True(play.Shows("scene Map") && play.Shows("text Tutorial_0/text: Click a level on the map to play it."));
+        play.Do("click Options");
+        Assert.False(play.Shows("state isOptionsNow=2"));
+        play.Do("click Level_1");
+        Assert.True(play.Shows("scene Location_0"));
+        play.Do("click", "click", "click", "key Cancel", "click IGM/Options", "click Tutorial", "click Options/Close", "click IGM/Continue");
+        LevelScene.Grid = Grid;
+        play.Do("level 0", "click", "cell 1 1");
+        Assert.True(play.Shows("selected 1,1") && !play.Shows("state isTutorialNow=2"));
+    }
+}

@@ -119,7 +119,7 @@ public class MapTests
     {
         var play = Menu().Do("click Play");
         Assert.True(play.Shows("scene Map") && (object)s_Intro.instance != null);
-        play.Do("click Menu");
+        play.Do("key Cancel");
         s_Player.levels[0] = 1;
         s_Intro.instance = null;
         play.Do("click Play");
