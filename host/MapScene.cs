@@ -84,12 +84,7 @@ static class MapScene
         a.titleObj = Text("title", go.transform, 0f, 3.5f).gameObject;
         Button("Close", go.transform, TButtonKind.Close, 4.5f, 3.5f, go);
         a.slotsTR = Obj("Slots", go.transform, 0f, SlotsY).transform;
-        var bar = Obj("Scrollbar", go.transform, 4.5f, 0f);
-        Box(bar, 0.5f, 6f, "VerticalTrackbar");
-        var vtb = bar.AddComponent<s_VerticalTrackBar>();
-        vtb.knobTr = SprObj("knob", bar.transform).transform;
-        vtb.minY = -3f;
-        vtb.maxY = 3f;
+        var vtb = MenuScene.ScrollBar(go.transform, 4.5f, 6f);
         vtb.sAwards = a;
         vtb.scrollHeight = 6f;
         a.sVertTb = vtb;

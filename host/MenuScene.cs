@@ -68,15 +68,21 @@ static class MenuScene
         cp.sBtn_choose = Button("Choose", go.transform, TButtonKind.Choose, 6f, 1.5f);
         cp.sBtn_delete = Button("Delete", go.transform, TButtonKind.Delete, 6f, 0.5f);
         Button("Close", go.transform, TButtonKind.Close, 6f, 3.5f, go);
-        var bar = Obj("Scrollbar", go.transform, 4f, 0f);
-        Box(bar, 0.5f, 8f, "VerticalTrackbar");
+        cp.sVertTb = ScrollBar(go.transform, 4f, 8f);
+        cp.sVertTb.sChooseProfile = cp;
+        return cp;
+    }
+
+    // A vertical scrollbar of this height, its knob moving over the whole of it.
+    public static s_VerticalTrackBar ScrollBar(Transform parent, float x, float height)
+    {
+        var bar = Obj("Scrollbar", parent, x, 0f);
+        Box(bar, 0.5f, height, "VerticalTrackbar");
         var vtb = bar.AddComponent<s_VerticalTrackBar>();
         vtb.knobTr = SprObj("knob", bar.transform).transform;
-        vtb.minY = -4f;
-        vtb.maxY = 4f;
-        vtb.sChooseProfile = cp;
-        cp.sVertTb = vtb;
-        return cp;
+        vtb.minY = -height / 2f;
+        vtb.maxY = height / 2f;
+        return vtb;
     }
 
     static s_EnterName EnterName(Transform parent)
