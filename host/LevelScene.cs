@@ -1,9 +1,10 @@
-// The level scenes (Location_<n>): the level list, the game, its HUD and windows, the prefab bank
-// and the level object, which is built from a short text grid (see README.md).
+// The level scenes (Location_<n>): the level list, the game, its HUD and windows, and the level
+// object, which is built from a short text grid (see README.md); the prefab bank is LevelPrefabs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using static Build;
 
@@ -28,12 +29,11 @@ B3 B3 .  E4 R
     // The grid every level prefab is built from (the host's --level file, or the default).
     public static string Grid = DefaultGrid;
 
-    // Board tokens: letters name the object, digits give its kind; "." an empty platform, "-" no
-    // platform, "R" an empty reactor platform.
-    static readonly (string letters, int objType, bool small)[] tokens = { ("B", 1, false), ("E", 1, true), ("A", 10, false) };
-
-    static GameObject light, moveFx;
-    static readonly List<GameObject> made = new List<GameObject>();
+    // A board token: the piece (letters and kind, see LevelPrefabs.Pieces; "." none, "-" no platform,
+    // "R" a reactor, "~" a sea nestling), then the platform's marks, each a lower-case name or an
+    // arrow with an optional number.
+    static readonly Regex tokenRx = new Regex(@"^(?<o>[A-Z]*|[.~-])(?<k>\d*)(?:(?<m>[a-z]+|[<>^])(?<v>\d*))*$");
+    const string arrows = "^>v<";   // arrow platform kinds 1-4: the way a piece must move onto it
 
     public static void Register()
     {
@@ -68,17 +68,29 @@ B3 B3 .  E4 R
         return null;
     }
 
-    // True while something on the board still travels: a walking piece, a flying or growing bird,
-    // a cat, an object popping in.
-    public static bool Moving => EngineHost.AllObjects.Any(o => o.activeInHierarchy && (o.GetComponent<s_MovingObject>() != null
-        || o.GetComponent<s_FlyingBird>() != null || o.GetComponent<s_GrowupBird>() != null || o.GetComponent<s_DropedCat>() != null
-        || o.GetComponent<s_MovingCat>() != null || o.GetComponent<s_JumpingCat>() != null || o.GetComponent<s_Object>()?.animStage >= 10));
+    // True while something on the board still travels or acts: a walking piece, a flying or growing
+    // bird, a cat dropping, walking, jumping or taken away, a rocket, lightning or paint drop, a freed
+    // nestling, a lift, the figure's parts flying in and the assembled figure until the result.
+    public static bool Moving => EngineHost.AllObjects.Any(o => o.activeInHierarchy && (Has<s_MovingObject>(o) || Has<s_FlyingBird>(o)
+        || Has<s_GrowupBird>(o) || Has<s_MovingCat>(o) || Has<s_JumpingCat>(o) || Has<s_MatchCat>(o) || Has<s_Bonus2_rocket>(o)
+        || Has<s_Bonus3_lightning>(o) || Has<s_Bonus4_drop>(o) || Has<s_FlyingNestling>(o) || o.GetComponent<s_Object>()?.animStage >= 10
+        || o.GetComponent<s_DropedCat>() is s_DropedCat d && d.stage != 2 || o.GetComponent<s_Lift>() is s_Lift l && l.inMotion
+        || o.GetComponent<s_FigureStart_part>() is s_FigureStart_part f && !f.parentObj.fx0.isPlaying
+        || Has<s_Figure>(o) && s_Common.isResultMessageNow == 0));
+
+    static bool Has<T>(GameObject o) => o.GetComponent<T>() != null;
 
     static void Location(int location)
     {
-        foreach (var go in made) UnityEngine.Object.Destroy(go);   // the last scene's prefabs
-        made.Clear();
+        LevelPrefabs.Bank();
         Camera();
+        // The location's background: its shakes for the bombs, fireworks and lightning, and its grain.
+        var loc = Obj("Location");
+        Animator(loc, Clip("location_idle", 0f), Clip("shake_1", 0.3f, "StartShake@0", "FinishShake"),
+            Clip("shake_2", 0.3f, "StartShake@0", "FinishShake"), Clip("shake_3", 0.3f, "StartShake@0", "FinishShake"));
+        loc.AddComponent<s_Shake_Location>();
+        var grain = Obj("Grain", loc.transform).AddComponent<s_Grain>();
+        (grain.material, grain.delay) = (new Material(), 0.1f);
         var list = Obj("LevelsList").AddComponent<s_LevelsList>();
         var game = Obj("Game");
         game.AddComponent<s_Game>();
@@ -90,73 +102,7 @@ B3 B3 .  E4 R
         show.fxTr = show.fx.transform;
         show.interval = 0.1f;
         show.colors = new Color[12];
-        Prefabs();
         list.pLevels = Enumerable.Repeat(Level(Grid, location), firstLevel[location + 1] - firstLevel[location]).ToArray();
-    }
-
-    static GameObject Asset(string name)
-    {
-        var go = Prefab(name);
-        made.Add(go);
-        return go;
-    }
-
-    // A board piece as the prefab bank and the board hold it.
-    static s_Object Piece(GameObject go, int objType, int kind, int index, bool small = false, bool bounded = false)
-    {
-        Spr(go);
-        Animator(go, Loop("idle"));
-        var o = go.AddComponent<s_Object>();
-        o.objType = objType;
-        o.kind = kind;
-        o.index = index;
-        o.small = small;
-        o.bounded = bounded;
-        return o;
-    }
-
-    static GameObject Animated(string name, params AnimationClip[] clips)
-    {
-        var go = Asset(name);
-        Spr(go);
-        Animator(go, clips);
-        return go;
-    }
-
-    // s_Prefabs: idle pieces at the indices the scripts use (0-5 birds of colours 1-6, 6-11 bound
-    // birds, 12-16 bonuses, 21 crow, 33 energy block, 40 life buoy, 42 extinguisher, 60 shovel,
-    // 61 food, 62 snowball; the others blank), the birds' animations (6 the crow) and the energy
-    // block's.
-    static void Prefabs()
-    {
-        var p = Obj("Prefabs").AddComponent<s_Prefabs>();
-        p.pObjectsIdleAnimators = new s_Object[63];
-        var types = new Dictionary<int, int> { { 21, 6 }, { 33, 10 }, { 40, 11 }, { 42, 13 }, { 60, 15 }, { 61, 16 }, { 62, 18 } };
-        for (int i = 0; i < 63; i++)
-            p.pObjectsIdleAnimators[i] = i < 12 ? Piece(Asset("bird_" + i), 1, i % 6 + 1, i, false, i >= 6)
-                : i <= 16 ? Piece(Asset("bonus_" + i), 4, i - 11, i) : Piece(Asset("idle_" + i), types.GetValueOrDefault(i), 0, i);
-        var chosen = Animated("chosen", Loop("chosen"));
-        var fly = Animated("fly", Loop("fly"));
-        fly.AddComponent<s_FlyingBird>();
-        var grow = Animated("growup", Clip("growup", 0.6f, "GrowUpEvent@0.4", "Kill"));
-        grow.AddComponent<s_GrowupBird>();
-        var move = Animated("move", Loop("move"));
-        move.AddComponent<s_MovingObject>();
-        p.pBirds_Animators = new TBirdAnimators[7];
-        for (int k = 0; k < 7; k++)
-            p.pBirds_Animators[k] = new TBirdAnimators { chosen = chosen, fly = fly, growup = grow, move = new[] { move, move, move, move },
-                matchCat = new GameObject[0], egg = Piece(Asset("egg_" + k), k < 6 ? 1 : 6, k < 6 ? k + 1 : 0, k < 6 ? k : 21, true).gameObject };
-        var match = Animated("energy_match", Clip("eb_idle", 0f), Clip("eb_0_match", 0.5f, "MiddleAnimEvent"),
-            Clip("reactor_match_0", 0.5f, "FinishAnimEvent"));
-        var eb = match.AddComponent<s_EnergyBlock>();
-        eb.anim = match.GetComponent<Animator>();
-        eb.sprRend = match.GetComponent<SpriteRenderer>();
-        eb.plObj = SprObj("platform", match.transform);
-        p.pEnergyBlock_Animator = new TEnergyBlockAnimator { chosen = chosen, move = move, match = match };
-        light = Asset("light");
-        Spr(light);
-        moveFx = Asset("moveFx");
-        Spr(moveFx);
     }
 
     // The HUD with its buttons, task icons and texts, the task popup, the dialog, the pause menu,
@@ -227,44 +173,90 @@ B3 B3 .  E4 R
 
     // The level prefab: LevelObject (s_Level, s_LevelOptions, s_LevelObject with its start clip,
     // s_Input_Game), its "Level" child with one "Line" row per board row, a platform per token,
-    // each with its "object" child. Header lines (lower case) set the level options.
+    // each with its "object" child, and the lifts, boss, snowman and figure start the board has.
+    // Header lines (a known lower-case word first) set the level options.
     static GameObject Level(string grid, int location)
     {
-        var root = Asset("LevelObject");
+        var root = LevelPrefabs.Asset("LevelObject");
         var opt = root.AddComponent<s_LevelOptions>();
         opt.location = location;
         opt.levelMusic = new[] { new TLevelMusic(location, 0) };
         opt.levelCats = new List<TLevelCat>();
+        opt.pWallPrefabs = LevelPrefabs.Walls;
         var rows = new List<string[]>();
         foreach (string raw in grid.Split('\n'))
         {
             string[] w = raw.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-            if (w.Length == 0) continue;
-            if (!char.IsLower(w[0][0])) { rows.Add(w); continue; }
-            int[] n = w.Skip(1).Select(s => int.TryParse(s, out int v) ? v : 0).Concat(new int[3]).ToArray();
-            switch (w[0])
-            {
-                case "mission": opt.mission = (TMission)Enum.Parse(typeof(TMission), w[1], true); opt.missionKind = n[1]; break;
-                case "task": opt.task = new TTask((TTaskName)Enum.Parse(typeof(TTaskName), w[1], true), n[1], n[2]); break;
-                case "eggs": opt.birdsGenerationCount = n[0]; break;
-                case "colors": opt.birdsGenerationColor = n.Take(6).ToArray(); break;
-                case "dialog": opt.dialogIndex = n[0]; break;
-                case "location": opt.location = n[0]; break;
-                case "music": opt.levelMusic = new[] { new TLevelMusic(n[0], 0) }; break;
-                case "bounded": opt.boundedBird = new TRandomObject(n[0], n[1], n[2]); break;
-                case "crows": opt.crows = new TRandomObject(n[0], n[1], n[2]); break;
-                default: throw new FormatException("level grid: unknown line '" + raw.Trim() + "'");
-            }
+            if (w.Length > 0 && !Header(opt, w)) rows.Add(w);
         }
         var lev = root.AddComponent<s_Level>();
         lev.sLevOpt = opt;
         lev.levObj = Obj("Level", root.transform);
-        int width = rows.Max(r => r.Length);
+        int width = rows.Max(r => r.Length), parts = 0;
+        var lifts = new Dictionary<int, s_Platform[]>();
+        var boss = new List<s_Platform>();
+        var snow = new List<s_Platform>();
         for (int y = 0; y < rows.Count; y++)
         {
             var line = Obj("Line", lev.levObj.transform, 0f, (rows.Count - 1) / 2f - y);
             line.tag = "Line";
-            for (int x = 0; x < width; x++) Platform(line.transform, x - (width - 1) / 2f, x < rows[y].Length ? rows[y][x] : "-");
+            for (int x = 0; x < width; x++)
+            {
+                string token = x < rows[y].Length ? rows[y][x] : "-";
+                Match t = tokenRx.Match(token);
+                if (!t.Success) throw new FormatException("level grid: unknown token '" + token + "'");
+                s_Platform p = Platform(line.transform, x - (width - 1) / 2f, t.Groups["o"].Value, t.Groups["k"].Value);
+                if (p.sObj.objType >= 20) parts = Math.Max(parts, p.sObj.kind + 1);
+                for (int i = 0; i < t.Groups["m"].Captures.Count; i++)
+                {
+                    string m = t.Groups["m"].Captures[i].Value, v = t.Groups["v"].Captures[i].Value;
+                    int n = v.Length > 0 ? int.Parse(v) : 0;
+                    if (arrows.Contains(m)) (p.arrow, p.kind) = (true, arrows.IndexOf(m) + 1);
+                    else if (m == "g" || m == "gc") Gate(p, m == "g", n);
+                    else if (m == "l" || m == "m") (lifts.TryGetValue(n, out var ends) ? ends : lifts[n] = new s_Platform[2])[m == "l" ? 0 : 1] = p;
+                    else if (m == "b") boss.Add(p);
+                    else if (m == "n") snow.Add(p);
+                    else if (m == "w") p.wallProhibition = true;
+                    else if (m == "s" && n >= 1 && n <= 5) opt.levelCats.Add(new TLevelCat { kind = n, count = 1, random = 100,
+                        cond_name = TCatCondition.Start_level, dropPosition = new TDropPosition { dropAtPos = true, x = x + 1, y = y + 1 } });
+                    else throw new FormatException("level grid: unknown mark '" + m + v + "' in '" + token + "'");
+                }
+            }
+        }
+        foreach (var pair in lifts) Lift(root.transform, pair.Key, pair.Value);
+        foreach (var p in boss) p.boss = true;
+        foreach (var p in snow) p.snowPlace = true;
+        if (boss.Count > 0)
+        {
+            var go = SprObj("Boss", root.transform, boss.Average(p => p.tr.position.x), boss.Average(p => p.tr.position.y));
+            var b = go.AddComponent<s_Boss>();
+            b.health = Math.Max(opt.missionKind, 1);
+            b.anim = Animator(go, Loop("cat_boss_idle"), Clip("cat_boss_match_0", 0.5f, "MiddleEvent@0.25", "FinishEvent"),
+                Clip("cat_boss_sleep_0", 0.5f, "FinishAsleepEvent"));
+        }
+        if (snow.Count > 0)
+        {
+            // Each snowball brought builds the snowman up; the last of mission-kind upgrades completes it.
+            var go = SprObj("Snowman", root.transform, snow.Average(p => p.tr.position.x), snow.Average(p => p.tr.position.y));
+            int n = Math.Max(opt.missionKind, 1);
+            go.AddComponent<s_Snowman>().anim = Anim(go, false, Enumerable.Range(1, n).Select(i => Clip("snowman_upgrade_" + i, 0.5f,
+                i == n ? new[] { "StartCompleteAnimation" } : new string[0])).Concat(new[] { Clip("snowman_final", 0.5f, "CompleteEvent"),
+                Loop("snowman_final_loop") }).ToArray());
+        }
+        if (opt.mission == TMission.Figure && parts > 0)
+        {
+            // The figure's parts fly from above the board to their platforms as the level starts.
+            var go = Obj("FigureStart", root.transform, 0f, rows.Count / 2f + 1f);
+            var fs = go.AddComponent<s_FigureStart>();
+            fs.anim = Anim(go, false, Clip("figure_start", 0.5f, "StartFlyingParts"));
+            fs.fx0 = Obj("fx", go.transform).AddComponent<ParticleSystem>();
+            fs.parts = new s_FigureStart_part[parts];
+            for (int i = 0; i < parts; i++)
+            {
+                var part = SprObj("part_" + i, go.transform, i - (parts - 1) / 2f);
+                fs.parts[i] = part.AddComponent<s_FigureStart_part>();
+                (fs.parts[i].tr, fs.parts[i].parentObj, fs.parts[i].flyOffset) = (part.transform, fs, new Vector3(0f, 1f, 0f));
+            }
         }
         var lo = root.AddComponent<s_LevelObject>();
         lo.startAnimClip = Clip("level_start", 1f, "FinishStartAnimationEvent");
@@ -273,43 +265,124 @@ B3 B3 .  E4 R
         return root;
     }
 
+    // Sets the level option a header line names; false for a board row.
+    static bool Header(s_LevelOptions opt, string[] w)
+    {
+        int[] n = w.Skip(1).Select(s => int.TryParse(s, out int v) ? v : 0).Concat(new int[3]).ToArray();
+        switch (w[0])
+        {
+            case "mission": opt.mission = (TMission)Enum.Parse(typeof(TMission), w[1], true); opt.missionKind = n[1]; break;
+            case "task": opt.task = new TTask((TTaskName)Enum.Parse(typeof(TTaskName), w[1], true), n[1], n[2]); break;
+            case "eggs": opt.birdsGenerationCount = n[0]; break;
+            case "colors": opt.birdsGenerationColor = n.Take(6).ToArray(); break;
+            case "dialog": opt.dialogIndex = n[0]; break;
+            case "location": opt.location = n[0]; break;
+            case "music": opt.levelMusic = new[] { new TLevelMusic(n[0], 0) }; break;
+            case "bounded": opt.boundedBird = new TRandomObject(n[0], n[1], n[2]); break;
+            case "crows": opt.crows = new TRandomObject(n[0], n[1], n[2]); break;
+            case "walls_1": opt.walls_1 = new TRandomObject(n[0], n[1], n[2]); break;
+            case "walls_2": opt.walls_2 = new TRandomObject(n[0], n[1], n[2]); break;
+            case "cat": opt.levelCats.Add(Cat(w)); break;
+            case "no":
+                foreach (string f in w.Skip(1))
+                    (typeof(s_LevelOptions).GetField(f) ?? throw new FormatException("level grid: no option " + f)).SetValue(opt, false);
+                break;
+            default: return false;
+        }
+        return true;
+    }
+
+    // A cat line: its kind, then a condition and an event (each a name and a number), count N,
+    // random P, add N (the condition's additional value), at X Y, shadow and infinite, in any order.
+    static TLevelCat Cat(string[] w)
+    {
+        var c = new TLevelCat { kind = int.Parse(w[1]), count = 1, random = 100 };
+        for (int i = 2; i < w.Length; i++)
+        {
+            string k = w[i];
+            int Next() => int.Parse(w[++i]);
+            if (char.IsUpper(k[0]) && Enum.TryParse(k, out TCatCondition cond)) (c.cond_name, c.cond_value) = (cond, Next());
+            else if (char.IsUpper(k[0]) && Enum.TryParse(k, out TCatEvent ev)) (c.event_name, c.event_value) = (ev, Next());
+            else if (k == "count") c.count = Next();
+            else if (k == "random") c.random = Next();
+            else if (k == "add") c.cond_additional_value = Next();
+            else if (k == "at") c.dropPosition = new TDropPosition { dropAtPos = true, x = Next(), y = Next() };
+            else if (k == "shadow") c.shadow = true;
+            else if (k == "infinite") c.infinite = true;
+            else throw new FormatException("level grid: unknown word '" + k + "' in a cat line");
+        }
+        return c;
+    }
+
     // A platform with its "object" child, their references set as the level editor leaves them.
-    static void Platform(Transform line, float x, string token)
+    static s_Platform Platform(Transform line, float x, string o, string kind)
     {
         var go = Obj("Platform", line, x);
         go.tag = "Platform";
         var p = go.AddComponent<s_Platform>();
         p.tr = go.transform;
         p.sprRend = Spr(go);
-        p.sprRend.enabled = token != "-";
+        p.sprRend.enabled = o != "-";
         Box2D(go, 1f, 1f);
         Anim(go, false, Clip("move_object_fx_1", 0.3f));
-        p.pLight = light;
-        p.pMoveFx = moveFx;
+        p.pLight = p.pReactorClosedLightedObj = LevelPrefabs.Light;
+        p.pMoveFx = LevelPrefabs.MoveFx;
         p.pReactorClosedSprite = Sprite();
-        p.pReactorClosedLightedObj = light;
-        if (token == "R") p.kind = 21;
+        p.kind = o == "R" ? 21 : o == "~" ? 31 : 0;
+        if (o == "~") (p.seaNestling, p.pSeaNestling, p.pLight) = (true, SprObj("sea_nestling", go.transform), LevelPrefabs.SeaLight);
         var obj = Obj("object", go.transform);
         obj.tag = "Object";
-        string letters = new string(token.TakeWhile(char.IsLetter).ToArray());
-        int kind;
-        int.TryParse(token.Substring(letters.Length), out kind);
-        int t = Array.FindIndex(tokens, e => e.letters == letters);
-        if (t < 0 && token != "-" && token != "." && token != "R") throw new FormatException("level grid: unknown token '" + token + "'");
-        int objType = t < 0 ? 0 : tokens[t].objType;
-        p.sObj = Piece(obj, objType, kind, objType == 10 ? 33 : Math.Max(kind - 1, 0), t >= 0 && tokens[t].small);
-        p.sObj.tr = obj.transform;
-        p.sObj.sprRend = obj.GetComponent<SpriteRenderer>();
+        bool none = o.Length == 0 || o == "." || o == "-" || o == "R" || o == "~";
+        if (none && kind.Length > 0) throw new FormatException("level grid: unknown piece '" + o + kind + "'");
+        p.sObj = none ? LevelPrefabs.Piece(obj, 0, 0, 0, false, false) : LevelPrefabs.Board(obj, o, kind);
         p.objObj = obj;
-        obj.SetActive(t >= 0);
+        obj.SetActive(!none);
+        return p;
+    }
+
+    // A gate on the platform, open or closed, that turns after max turns.
+    static void Gate(s_Platform p, bool opened, int max)
+    {
+        var go = SprObj("gate", p.tr);
+        var g = p.sGate = go.AddComponent<s_Gate>();
+        (g.opened, g.max, g.progress, g.numSprites) = (opened, max, max, Sprites(Math.Max(max, 1)));
+        g.anim = Animator(go, Clip("gate_opened", 0f), Clip("gate_closed", 0f), Clip("gate_open", 0.4f, "ChangeNumberEvent@0.2", "OpenedEvent"),
+            Clip("gate_close", 0.4f, "ChangeNumberEvent@0.2", "ClosedEvent"));
+        g.numSprRend = SprObj("number", go.transform).GetComponent<SpriteRenderer>();
+        g.lightSprRend = SprObj("light", go.transform).GetComponent<SpriteRenderer>();
+        g.lightSprRend.enabled = false;
+    }
+
+    // Lift N between its ends: it stands at the first (l), the second (m) is hidden until it comes.
+    static void Lift(Transform root, int n, s_Platform[] ends)
+    {
+        if (ends[0] == null || ends[1] == null) throw new FormatException("level grid: lift " + n + " needs its l and m ends");
+        var go = SprObj("Lift" + n, root);
+        go.tag = "Lift";
+        var l = go.AddComponent<s_Lift>();
+        (l.bottomPlatformLink, l.topPlatformLink) = (ends[0], ends[1]);
+        l.plObj = Inactive(SprObj("platform", go.transform));
+        l.objObj = Obj("object", l.plObj.transform);
+        LevelPrefabs.Piece(l.objObj, 0, 0, 0, false, false);
+        ends[0].lift = ends[1].lift = true;
+        ends[1].sprRend.enabled = false;
     }
 
     static string Token(s_Level lev, int x, int y)
     {
+        s_Platform p = lev.Map[x, y];
+        var marks = new StringBuilder(p.arrow ? arrows.Substring(p.kind - 1, 1) : "");
+        if (p.sGate != null) marks.Append(p.sGate.opened ? "g" : "gc").Append(p.sGate.progress);
+        s_Lift lift = s_Game.instance.lifts.FirstOrDefault(l => l != null && (l.bottomPlatformLink == p || l.topPlatformLink == p));
+        if (lift != null) marks.Append(p.sprRend.enabled ? "l" : "m").Append(lift.name.Substring(4));
+        if (p.boss) marks.Append('b');
+        if (p.snowPlace) marks.Append('n');
+        if (p.wallProhibition) marks.Append('w');
+        if (p.newcat != null) marks.Append('s').Append(p.newcat.GetComponent<s_DropedCat>().info.kind);
+        if (lift != null && !p.sprRend.enabled) return marks.ToString();
         if (!lev.PlatformCreatedAndEnabled(x, y)) return "-";
-        s_Object o = lev.Map[x, y].sObj;
-        string t = !lev.ObjectCreatedAndActive(x, y) ? (lev.Map[x, y].kind == 21 ? "R" : ".")
-            : o.objType == 1 ? (o.small ? "E" : "B") + o.kind : o.objType == 10 ? "A" : "?" + o.objType;
+        string t = (lev.ObjectCreatedAndActive(x, y) ? LevelPrefabs.Name(p.sObj) : p.kind == 21 ? "R" : p.pSeaNestling != null ? "~"
+            : marks.Length > 0 ? "" : ".") + marks;
         return s_Game.instance.checked_x == x && s_Game.instance.checked_y == y ? t + "*" : t;
     }
 
