@@ -69,11 +69,13 @@ B3 B3 .  E4 R
     }
 
     // True while something on the board still travels or acts: a walking piece, a flying or growing
-    // bird, a cat dropping, walking, jumping or taken away, a rocket, lightning or paint drop, a freed
-    // nestling, a lift, the figure's parts flying in and the assembled figure until the result.
+    // bird, a piece popping in, a cat dropping, walking, jumping or taken away, a rocket, lightning or
+    // paint drop, a freed nestling, a lift, the figure's parts flying in and the assembled figure
+    // until the result.
     public static bool Moving => EngineHost.AllObjects.Any(o => o.activeInHierarchy && (Has<s_MovingObject>(o) || Has<s_FlyingBird>(o)
         || Has<s_GrowupBird>(o) || Has<s_MovingCat>(o) || Has<s_JumpingCat>(o) || Has<s_MatchCat>(o) || Has<s_Bonus2_rocket>(o)
-        || Has<s_Bonus3_lightning>(o) || Has<s_Bonus4_drop>(o) || Has<s_FlyingNestling>(o) || o.GetComponent<s_Object>()?.animStage >= 10
+        || Has<s_Bonus3_lightning>(o) || Has<s_Bonus4_drop>(o) || Has<s_FlyingNestling>(o)
+        || o.GetComponent<s_Object>() is s_Object p && p.animStage >= 10 && p.objType != 5   // a cat keeps the stage of the egg it fell on
         || o.GetComponent<s_DropedCat>() is s_DropedCat d && d.stage != 2 || o.GetComponent<s_Lift>() is s_Lift l && l.inMotion
         || o.GetComponent<s_FigureStart_part>() is s_FigureStart_part f && !f.parentObj.fx0.isPlaying
         || Has<s_Figure>(o) && s_Common.isResultMessageNow == 0));
