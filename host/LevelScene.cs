@@ -30,9 +30,9 @@ B3 B3 .  E4 R
     public static string Grid = DefaultGrid;
 
     // A board token: the piece (letters and kind, see LevelPrefabs.Pieces; "." none, "-" no platform,
-    // "R" a reactor, "~" a sea nestling), then the platform's marks, each a lower-case name or an
-    // arrow with an optional number.
-    static readonly Regex tokenRx = new Regex(@"^(?<o>[A-Z]*|[.~-])(?<k>\d*)(?:(?<m>[a-z]+|[<>^])(?<v>\d*))*$");
+    // "R" a reactor, "~" a sea nestling), then the platform's marks, each a lower-case letter (or
+    // "gc") or an arrow with an optional number.
+    static readonly Regex tokenRx = new Regex(@"^(?<o>[A-Z]*|[.~-])(?<k>\d*)(?:(?<m>gc|[a-z<>^])(?<v>\d*))*$");
     const string arrows = "^>v<";   // arrow platform kinds 1-4: the way a piece must move onto it
 
     public static void Register()
