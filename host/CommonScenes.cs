@@ -20,6 +20,7 @@ static class CommonScenes
     {
         var common = Obj("Common");
         var sCommon = common.AddComponent<s_Common>();
+        sCommon.editLevel = s_Common.editLevelMode;
         var fadeObj = Obj("Fade", common.transform);
         var fade = fadeObj.AddComponent<s_Fade>();
         fade.fade_rect = SprObj("fade_rect", fadeObj.transform);

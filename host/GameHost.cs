@@ -25,7 +25,8 @@ public static class GameHost
     // Starts the game as a new run of the player: engine state and the game's static fields as at
     // launch, the data folder (src/ unless given), the boot scene loaded. The options:
     // --external-sound (sounds from "Sound And Music/" beside the data folder),
-    // --screenshot-mode (Fire3 hides and shows the interface),
+    // --screenshot-mode (Fire3 hides and shows the interface), --edit [INDEX] (the level editor mode,
+    // placing the prefab bank's object INDEX),
     // --benchmark [textmesh] (the Benchmark03 scene instead of the game).
     public static void Start(string dataPath = null, params string[] options)
     {
@@ -34,6 +35,9 @@ public static class GameHost
         Application.dataPath = dataPath ?? Path.Combine(RepoRoot, "src");
         s_Common.loadSoundDataFromExternalFiles = options.Contains("--external-sound");
         s_Common.bgScreenshotMode = options.Contains("--screenshot-mode");
+        int edit = Array.IndexOf(options, "--edit");
+        s_Common.editLevelMode = edit >= 0;
+        if (edit >= 0 && edit + 1 < options.Length) int.TryParse(options[edit + 1], out s_Editor.objIndex);
         BenchScene.Register(options.Contains("textmesh") ? 1 : 0);
         CommonScenes.Register();
         MenuScene.Register();

@@ -62,8 +62,10 @@ B3 B3 .  E4 R
         s_Level lev = s_Level.instance;
         int x, y;
         if (w.Length != 2 || !int.TryParse(w[0], out x) || !int.TryParse(w[1], out y)) return "cell X Y";
-        if (lev == null || lev.Map == null || x < 1 || y < 1 || x > lev.width - 2 || y > lev.height - 2) return "no board platform " + arg;
-        EngineHost.MousePosition = lev.Map[x, y].transform.position;
+        Transform platform = s_Common.editLevelMode ? EditorMode.Platform(x, y)
+            : lev == null || lev.Map == null || x < 1 || y < 1 || x > lev.width - 2 || y > lev.height - 2 ? null : lev.Map[x, y].transform;
+        if (platform == null) return "no board platform " + arg;
+        EngineHost.MousePosition = platform.position;
         if (click) EngineHost.Press("Fire1");
         return null;
     }
@@ -105,6 +107,7 @@ B3 B3 .  E4 R
         show.interval = 0.1f;
         show.colors = new Color[12];
         list.pLevels = Enumerable.Repeat(Level(Grid, location), firstLevel[location + 1] - firstLevel[location]).ToArray();
+        if (s_Common.editLevelMode) EditorMode.Scene(list.pLevels[0]);
     }
 
     // The HUD with its buttons, task icons and texts, the task popup, the dialog, the pause menu,

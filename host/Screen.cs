@@ -62,6 +62,7 @@ public static class HostScreen
         MapScene.Describe(lines);
         LevelScene.Describe(lines);
         Tutorials.Describe(lines);
+        EditorMode.Describe(lines);
         if (EngineHost.QuitRequested) lines.Add("quit");
         return lines;
     }

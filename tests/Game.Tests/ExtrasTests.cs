@@ -118,3 +118,21 @@ public class TutorialTests
         Assert.True(play.Shows("selected 1,1") && !play.Shows("state isTutorialNow=2"));
     }
 }
+
+// Job 20: the level editor mode.
+public class EditorTests
+{
+    [Fact]
+    public void EditorPlacesAndRemovesTheChosenObjectAndShowsOrHidesPlatforms()
+    {
+        var play = new Play(null, null, "--edit", "3").Do("type Anna", "click EnterName/Ok");
+        LevelScene.Grid = "B1 . A\n. - R\n";
+        play.Do("level 0", "cell 2 1", "cell 1 1");
+        Assert.True(play.Shows("row 1: B4  B4  A") && s_Game.instance == null);
+        play.Do("cell 2 1", "over 2 2", "key Fire2", "over 1 1", "key Fire2");
+        Assert.True(play.Shows("row 1: -   .   A") && play.Shows("row 2: .   .   R"));
+        s_Editor.objIndex = 99;
+        play.Do("cell 2 1");
+        Assert.True(play.Shows("row 1: -   B99 A"));
+    }
+}
