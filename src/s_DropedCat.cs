@@ -68,8 +68,9 @@ public class s_DropedCat : MonoBehaviour {
 		
             delay = iDelay;
 		
-            // With no free cell, the cat goes back to the front of the level queue as a single,
-            // not-yet-dropped entry and this instance is destroyed.
+            // With no free cell, the cat goes back to the level queue as a single, not-yet-dropped
+            // entry and this instance is destroyed. It joins the end of the queue, so the indices
+            // GenerateNewCats writes its entries back by stay valid.
             sLevel.Map[pX, pY].newcat = gameObject;
             
             sLevel.Map[pX, pY].sObj.info = info;
@@ -81,7 +82,7 @@ public class s_DropedCat : MonoBehaviour {
             tc = lc;
             tc.count = 1;
             tc.droped = false;
-            sLevel.sLevOpt.levelCats.Insert(0, tc);
+            sLevel.sLevOpt.levelCats.Add(tc);
    
             Kill();
         }

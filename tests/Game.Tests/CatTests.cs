@@ -69,6 +69,15 @@ public class CatTests
         Assert.True(play.Shows("row 2: .   .   C1  .   C1  .   C1  .   ."));
     }
 
+    // Two pairs of cat cells: the second cat of a pair finds no cell left and goes back to the queue.
+    [Fact]
+    public void ACatLeftWithoutACellGoesBackToTheQueue()
+    {
+        var play = Level("cat 1 Less_then 9 count 3\n.  .  .  B1 B2 .  .  .\n.  .  .  .  .  .  .  .\nR  .  .  .  .  .  .  .\n");
+        Assert.Equal(2, Count(play, "C1"));
+        Assert.Single(s_LevelOptions.instance.levelCats, c => !c.droped && c.count == 1);
+    }
+
     [Fact]
     public void AnInfiniteCatDropsAgainAtItsPlaceOnceNoCatIsThere()
     {
