@@ -24,7 +24,6 @@ namespace UnityEngine
         [field: SerializeField] public float volume { get; set; } = 1f;
         [field: SerializeField] public float pitch { get; set; } = 1f;
         [field: SerializeField] public bool loop { get; set; }
-        [field: SerializeField] public bool playOnAwake { get; set; }
         public float time { get; set; }
         public bool isPlaying => playing && !paused;
 
@@ -50,11 +49,6 @@ namespace UnityEngine
         public void Pause() => paused = true;
         public void UnPause() => paused = false;
 
-        internal override void Enabled()
-        {
-            if (playOnAwake) Play();
-        }
-
         internal override void Disabled() => Stop();
 
         // Sound runs in real time, not scaled by Time.timeScale.
@@ -71,7 +65,6 @@ namespace UnityEngine
 
     public sealed class AudioLowPassFilter : Behaviour
     {
-        [field: SerializeField] public float cutoffFrequency { get; set; } = 5000f;
     }
 }
 

@@ -15,13 +15,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
 
-    public static class Debug
-    {
-        public static void Log(object message) => EngineHost.Log(message?.ToString());
-        public static void LogWarning(object message) => EngineHost.Log(message?.ToString());
-        public static void LogError(object message) => EngineHost.Log(message?.ToString());
-    }
-
     public class Object
     {
         string m_Name = "";

@@ -10,7 +10,7 @@ namespace UnityEngine
 
     public sealed class BoxCollider2D : Collider2D
     {
-        [field: SerializeField] public Vector2 size { get; set; } = Vector2.one;
+        [field: SerializeField] public Vector2 size { get; set; } = new Vector2(1f, 1f);
         [field: SerializeField] public Vector2 offset { get; set; }
     }
 

@@ -46,6 +46,5 @@ namespace TMPro
     public class TextContainer : Component
     {
         [field: SerializeField] public float width { get; set; } = 20f;
-        [field: SerializeField] public float height { get; set; } = 5f;
     }
 }
