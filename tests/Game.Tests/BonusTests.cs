@@ -7,13 +7,7 @@ public class BonusTests
 {
     // A profile, the level from this grid, the task popup clicked away, then the bird at `from`
     // moved to `to` to finish a line with the bonus.
-    static Play Move(string grid, string from, string to)
-    {
-        var play = new Play().Do("type Anna", "click EnterName/Ok");
-        LevelScene.Grid = "eggs 0\n" + grid;
-        EngineHost.Seed(1);
-        return play.Do("level 0", "click", "cell " + from, "cell " + to);
-    }
+    static Play Move(string grid, string from, string to) => Play.Level("eggs 0\n" + grid).Do("cell " + from, "cell " + to);
 
     static void Rows(Play play, params string[] rows)
     {

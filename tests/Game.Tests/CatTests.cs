@@ -7,16 +7,7 @@ using Xunit;
 public class CatTests
 {
     // A profile, then level 0 built from an energy-blocks grid with no eggs, its task popup clicked away.
-    static Play Level(string grid)
-    {
-        var play = new Play().Do("type Anna", "click EnterName/Ok");
-        LevelScene.Grid = "mission EnergyBlocks\neggs 0\n" + grid;
-        EngineHost.Seed(1);
-        return play.Do("level 0", "click");
-    }
-
-    static int Count(Play play, string token)
-        => play.Screen.Where(l => l.StartsWith("row ")).Sum(l => l.Split(' ').Count(t => t == token));
+    static Play Level(string grid) => Play.Level("mission EnergyBlocks\neggs 0\n" + grid);
 
     [Fact]
     public void StartLevelCatsDropOnceOnTheirPlaceCrushingThePieceThere()
@@ -24,16 +15,16 @@ public class CatTests
         var play = Level("cat 2 Start_level 0\ncat 4 Start_level 0 at 2 2\nB1 .  .  .\n.  B2 .  .\nR  .  .  B3\n");
         Assert.True(play.Shows("row 2: .   C4  .   .") && play.Shows("score 15, moves 0, quest 1 of 1, gold task open"));
         play.Do("cell 1 1", "cell 2 1");   // the cat walks off its place, and none drops there again
-        Assert.Equal(new[] { 0, 1 }, new[] { Count(play, "C2"), Count(play, "C4") });
+        Assert.Equal(new[] { 0, 1 }, new[] { play.Count("C2"), play.Count("C4") });
     }
 
     [Fact]
     public void LessThenDropsItsCountOfCatsWhileFewerCatsThanItsValueCountingThoseQueued()
     {
         var play = Level("cat 2 Less_then 2 count 2\ncat 3 Less_then 3\nC1 .  .  .  .  .  .\n.  .  .  B1 .  .  .\nR  .  .  .  .  .  B2\n");
-        Assert.Equal(new[] { 1, 2, 0 }, new[] { Count(play, "C1"), Count(play, "C2"), Count(play, "C3") });
+        Assert.Equal(new[] { 1, 2, 0 }, new[] { play.Count("C1"), play.Count("C2"), play.Count("C3") });
         play.Do("cell 7 3", "cell 6 3");
-        Assert.Equal(new[] { 2, 0 }, new[] { Count(play, "C2"), Count(play, "C3") });
+        Assert.Equal(new[] { 2, 0 }, new[] { play.Count("C2"), play.Count("C3") });
     }
 
     [Fact]
@@ -42,18 +33,18 @@ public class CatTests
         const string Row2 = ".  .  .  B1 .  .  .\n";
         var play = Level("cat 1 Bombs_less_then 0\ncat 2 Fireworks_less_then 0\ncat 3 Paints_less_then 0\ncat 4 Chainlightnings_less_then 1\n"
             + "cat 5 Wall_and_bombs_less_then 0\nX1 .  X3 .  X4 .  W\n" + Row2 + "R  .  .  .  .  .  .\n");
-        Assert.Equal(new[] { 0, 1, 0, 1, 0 }, Enumerable.Range(1, 5).Select(k => Count(play, "C" + k)));
+        Assert.Equal(new[] { 0, 1, 0, 1, 0 }, Enumerable.Range(1, 5).Select(k => play.Count("C" + k)));
         // With no bomb the wall brings its cat; a paint that a dropping cat carries counts as one.
         play = Level("cat 5 Wall_and_bombs_less_then 0\ncat 1 Bombs_less_then 0\ncat 3 Start_level 0 at 1 3 Drop_bonus 4\n"
             + "cat 4 Paints_less_then 0\nX2 .  .  .  .  .  W\n" + Row2 + ".  .  .  .  .  .  R\n");
-        Assert.Equal(new[] { 1, 0, 1, 0, 1 }, Enumerable.Range(1, 5).Select(k => Count(play, "C" + k)));
+        Assert.Equal(new[] { 1, 0, 1, 0, 1 }, Enumerable.Range(1, 5).Select(k => play.Count("C" + k)));
     }
 
     [Fact]
     public void AShadowShowsWhereACatDropsTheNextTurnAndTakesNoCarriedPiece()
     {
         var play = Level("cat 1 Less_then 1 shadow\n.  B1 .  B2 .\n.  .  .  .  .\nR  .  .  .  A\n");
-        Assert.True(play.Shows("row 2: .   .   s1  .   .") && Count(play, "C1") == 0);
+        Assert.True(play.Shows("row 2: .   .   s1  .   .") && play.Count("C1") == 0);
         play.Do("cell 5 3", "cell 3 2");
         Assert.True(play.Shows("row 3: R   .   .   .   A*") && s_Player.moves == 0);
         play.Do("cell 2 1", "cell 3 2");   // the bird walks there and the cat falls on it
@@ -64,7 +55,7 @@ public class CatTests
     public void QueuedCatsDropOnlyWhenThereIsACatCellForEachOfThem()
     {
         var play = Level("cat 1 Less_then 9 count 3\n.  B1 .  B2 .  B3 .  B4 .\n.  .  .  .  .  .  .  .  .\nR  .  .  .  .  .  B5 .  .\n");
-        Assert.Equal(0, Count(play, "C1"));   // B5 leaves two cells with four free neighbours
+        Assert.Equal(0, play.Count("C1"));   // B5 leaves two cells with four free neighbours
         play.Do("cell 7 3", "cell 9 3");
         Assert.True(play.Shows("row 2: .   .   C1  .   C1  .   C1  .   ."));
     }
@@ -74,7 +65,7 @@ public class CatTests
     public void ACatLeftWithoutACellGoesBackToTheQueue()
     {
         var play = Level("cat 1 Less_then 9 count 3\n.  .  .  B1 B2 .  .  .\n.  .  .  .  .  .  .  .\nR  .  .  .  .  .  .  .\n");
-        Assert.Equal(2, Count(play, "C1"));
+        Assert.Equal(2, play.Count("C1"));
         Assert.Single(s_LevelOptions.instance.levelCats, c => !c.droped && c.count == 1);
     }
 
@@ -82,9 +73,9 @@ public class CatTests
     public void AnInfiniteCatDropsAgainAtItsPlaceOnceNoCatIsThere()
     {
         var play = Level("cat 4 Less_then 9 at 3 2 infinite\nB1 .  .  .  .\n.  .  .  .  .\nR  .  .  .  B2\n").Do("cell 1 1", "cell 2 1");
-        Assert.True(play.Shows("row 2: .   C4  .   .   .") && Count(play, "C4") == 1);   // it walked off its place
+        Assert.True(play.Shows("row 2: .   C4  .   .   .") && play.Count("C4") == 1);   // it walked off its place
         play.Do("cell 2 1", "cell 1 1");
-        Assert.True(play.Shows("row 2: .   .   C4  .   .") && Count(play, "C4") == 2);
+        Assert.True(play.Shows("row 2: .   .   C4  .   .") && play.Count("C4") == 2);
     }
 
     [Fact]
@@ -121,7 +112,7 @@ public class CatTests
         Assert.True(play.Shows("row 2: .   B1  C1  B1  .   .   .") && play.Shows("score 135, moves 0, quest 1 of 1, gold task open"));
         play.Do("cell 1 1", "cell 3 1");
         Assert.True(play.Shows("row 1: .   .   .   .   .   .   .") && play.Shows("score 330, moves 1, quest 1 of 1, gold task done"));
-        Assert.Equal(1, Count(play, "C2"));   // once no cat is left, the match brings a new one
+        Assert.Equal(1, play.Count("C2"));   // once no cat is left, the match brings a new one
         Assert.Equal(new[] { 2, 2, 0 }, new[] { s_Player.catsWereKilled, s_Player.award_CatsWereKilled, s_Player.birdsMatched[0] });
     }
 

@@ -7,17 +7,7 @@ public class LevelTests
 {
     // A profile, then the level opened as the map opens it, built from this grid; with start, the
     // task popup (grids here have no dialog) is clicked away so the first objects appear.
-    static Play Level(string grid, int level = 0, bool start = true)
-    {
-        var play = new Play().Do("type Anna", "click EnterName/Ok");
-        LevelScene.Grid = grid;
-        EngineHost.Seed(1);
-        play.Do("level " + level);
-        return start ? play.Do("click") : play;
-    }
-
-    static int Count(Play play, string token)
-        => play.Screen.Where(l => l.StartsWith("row ")).Sum(l => l.Split(' ').Count(t => t == token));
+    static Play Level(string grid, int level = 0, bool start = true) => Play.Level(grid, level, start);
 
     [Fact]
     public void LevelStartsWithItsAnimationThenDialogLinesAndTaskPopupThenTheFirstEggs()
@@ -31,10 +21,10 @@ public class LevelTests
         Assert.True(play.Shows("text Dialog/text: Then let's line up and fly away!"));
         play.Do("click");
         Assert.True(play.Shows("text Popup/mission: Charge all energy blocks") && play.Shows("text Popup/task: Win in 12 moves"));
-        Assert.Equal(1, Count(play, "E4"));
+        Assert.Equal(1, play.Count("E4"));
         play.Do("click");
         Assert.Equal(0, s_Common.isPopupNow);
-        Assert.Equal(4, Enumerable.Range(1, 4).Sum(k => Count(play, "E" + k)));
+        Assert.Equal(4, Enumerable.Range(1, 4).Sum(k => play.Count("E" + k)));
         Assert.True(play.Shows("text Game_GUI/task: 12") && play.Shows("music music_game_1"));
     }
 
@@ -49,13 +39,13 @@ public class LevelTests
         Assert.Equal(0, s_Player.moves);
         Assert.Equal(1, s_Level.instance.GetObjectKind(1, 3));
         play.Do("cell 1 3", "cell 3 1");
-        Assert.True(Count(play, "B1") == 0 && play.Shows("score 45, moves 1, quest 1 of 1, gold task open"));
+        Assert.True(play.Count("B1") == 0 && play.Shows("score 45, moves 1, quest 1 of 1, gold task open"));
         Assert.True(play.Shows("text Game_GUI/task: 08") && s_Player.birdsMatched[0] == 3 && s_Player.aiMoves == 0);
-        int eggs = Count(play, "E6");
+        int eggs = play.Count("E6");
         play.Do("cell 3 3", "cell 1 3");
         Assert.Equal(2, s_Level.instance.GetObjectKind(1, 3));
-        Assert.Equal(eggs, Count(play, "B6"));
-        Assert.Equal(2, Count(play, "E6"));
+        Assert.Equal(eggs, play.Count("B6"));
+        Assert.Equal(2, play.Count("E6"));
         Assert.Equal(1, s_Player.aiMoves);
     }
 

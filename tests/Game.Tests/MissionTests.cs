@@ -6,13 +6,7 @@ public class MissionTests
 {
     // A profile, then level 0 from this grid (no eggs, a gold task of 9 moves unless the grid sets
     // its own), its task popup clicked away.
-    static Play Level(string grid)
-    {
-        var play = new Play().Do("type Anna", "click EnterName/Ok");
-        LevelScene.Grid = "eggs 0\ntask Moves 9\n" + grid;
-        EngineHost.Seed(1);
-        return play.Do("level 0", "click");
-    }
+    static Play Level(string grid) => Play.Level("eggs 0\ntask Moves 9\n" + grid);
 
     // Picks the piece at X1 Y1 and clicks X2 Y2.
     static Play Move(Play play, int x1, int y1, int x2, int y2) => play.Do("cell " + x1 + " " + y1, "cell " + x2 + " " + y2);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -48,6 +49,20 @@ public sealed class Play : IDisposable
     }
 
     public bool Shows(string line) => Screen.Contains(line);
+
+    // How many board cells show this token.
+    public int Count(string token) => Screen.Where(l => l.StartsWith("row ")).Sum(l => l.Split(' ').Count(t => t == token));
+
+    // A profile, then level N opened as the map opens it, built from this grid; with start, the
+    // click that takes the task popup away (a grid with a dialog has its lines first).
+    public static Play Level(string grid, int level = 0, bool start = true)
+    {
+        var play = new Play().Do("type Anna", "click EnterName/Ok");
+        LevelScene.Grid = grid;
+        EngineHost.Seed(1);
+        play.Do("level " + level);
+        return start ? play.Do("click") : play;
+    }
 
     // The same data folder, as the next start of the program finds it.
     public Play Restart() => new Play(Home);
