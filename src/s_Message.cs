@@ -27,12 +27,7 @@ public class s_Message : MonoBehaviour {
 	/// </summary>
 	void Start() {
 		txt_Message msg = GetText();
-		txt.text = msg.text;
-		txt.fontSize = msg.fontSize;
-		txt.characterSpacing = msg.spacing;
-		txt.lineSpacing = msg.leading;
-		txt.alignment = s_Text.Aligment(msg.alignmentX, msg.alignmentY);
-		txt.enableWordWrapping = msg.wordWrap;
+		ShowText(txt, msg);
 		txt.transform.localPosition += new Vector3(msg.offSet.x, msg.offSet.y, 0f);
 		if (this.sBtnYes != null)
 			this.sBtnYes.AssignButton(s_Text.msg_button_yes, gameObject);
@@ -43,6 +38,18 @@ public class s_Message : MonoBehaviour {
 		anim.updateMode = AnimatorUpdateMode.UnscaledTime;
 		anim.Play("message_open");
 		s_Audio.instance.PlaySfx(s_Audio.instance.sfx.sfx_message);
+	}
+
+	/// <summary>
+	/// Puts a message text with its settings on a text object; its offset is left to the caller.
+	/// </summary>
+	public static void ShowText(TextMeshPro iTxt, txt_Message iMsg) {
+		iTxt.text = iMsg.text;
+		iTxt.fontSize = iMsg.fontSize;
+		iTxt.characterSpacing = iMsg.spacing;
+		iTxt.lineSpacing = iMsg.leading;
+		iTxt.alignment = s_Text.Aligment(iMsg.alignmentX, iMsg.alignmentY);
+		iTxt.enableWordWrapping = iMsg.wordWrap;
 	}
 
 	private txt_Message GetText() {

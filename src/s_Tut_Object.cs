@@ -21,12 +21,7 @@ public class s_Tut_Object : MonoBehaviour {
 
     public void AssignText(txt_Message iText) {
         txtData = iText;
-        txt.text = iText.text;
-        txt.fontSize = iText.fontSize;
-        txt.characterSpacing = iText.spacing;
-        txt.lineSpacing = iText.leading;
-        txt.alignment = s_Text.Aligment(iText.alignmentX, iText.alignmentY);
-        txt.enableWordWrapping = iText.wordWrap;
+        s_Message.ShowText(txt, iText);
     }
 
     /// <summary>
