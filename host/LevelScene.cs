@@ -200,6 +200,7 @@ B3 B3 .  E4 R
         var lev = root.AddComponent<s_Level>();
         lev.sLevOpt = opt;
         lev.levObj = Obj("Level", root.transform);
+        (lev.pGroundSprites, lev.pGroundForBox) = (Sprites(3), Sprite());   // the grounds the editor gives a box's platform and takes back
         int width = rows.Max(r => r.Length), parts = 0;
         var lifts = new Dictionary<int, s_Platform[]>();
         var boss = new List<s_Platform>();

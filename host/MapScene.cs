@@ -110,12 +110,12 @@ static class MapScene
         return a;
     }
 
-    // One line of what the map shows: the medal of each level up to the last shown ("." for a
+    // One line of what the map shows (nothing while the markers are hidden): the medal of each level up to the last shown ("." for a
     // hidden marker) and the marker the player stands on; while the awards window is open, the
     // medal of each award row and how far they are scrolled.
     public static void Describe(List<string> lines)
     {
-        if (levels == null) return;
+        if (levels == null || !levels.gameObject.activeInHierarchy) return;
         var markers = levels.sLevObjs;
         int last = markers.FindLastIndex(b => b.gameObject.activeSelf);
         if (last < 0) return;

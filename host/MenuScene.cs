@@ -160,7 +160,8 @@ static class MenuScene
         cb.unCheckedSprite = Sprite();
         cb.checkedSprite_lighted = Sprite();
         cb.unCheckedSprite_lighted = Sprite();
-        cb.anim = Animator(go, Clip("checkbox_idle", 0f), Clip("checkbox_click", 0.2f));
+        cb.anim = Animator(go, Clip("checkbox_idle", 0f));
+        cb.anim.runtimeAnimatorController.AddState("checkbox_click", Clip("checkbox_click", 0.2f), "checkbox_idle");
         return cb;
     }
 }

@@ -388,7 +388,9 @@ public class s_Button : MonoBehaviour
                                                         if (kind == TButtonKind.Credits)
                                                         {
                                                             // Stores the current scene so the credits can return
-                                                            // to it.
+                                                            // to it. Time runs again, as the pause menu's other
+                                                            // ways out do when their fade ends.
+                                                            Time.timeScale = 1f;
                                                             s_Credits.backScene = SceneManager.GetActiveScene().name;
                                                             s_Loading.ChangeScene("Credits");
                                                             result = true;

@@ -11,6 +11,7 @@ public class s_Common : MonoBehaviour {
     public static bool debugFigureAnimationDisabled = false;
     public static bool showSplashScreen = true;
     public static bool bgScreenshotMode = false;
+    private static GameObject screenshotLevels;   // the map's "Levels", kept while hidden: Find sees only active objects
     public static bool loadSoundDataFromExternalFiles = false;
     public static bool loadLocalizationFromExternalFile = true;
     public static string debugLanguage = "en";
@@ -257,6 +258,7 @@ public class s_Common : MonoBehaviour {
         s_Level nLevel = s_Level.instance;
         s_Map_GUI nMapGUI = s_Map_GUI.instance;
         GameObject nLevels = GameObject.Find("Levels");
+        if (nLevels == null) nLevels = screenshotLevels; else screenshotLevels = nLevels;
         if (nGUI != null && nLevel != null) {
             bool getHideValue = nGUI.gameObject.activeSelf;
             getHideValue = !getHideValue;

@@ -607,8 +607,9 @@ public class s_Level : MonoBehaviour
     }
 
     /// <summary>
-    /// The nestling tiles 21 and 31 are counted on their own, without looking at any object on
-    /// them. Other missions count the objects of the matching type instead.
+    /// The reactor tiles 21 (EnergyBlocks) and the sea nestling tiles 31 (SeaNestlings) are counted
+    /// on their own, without looking at any object on them. Other missions count the objects of
+    /// the matching type instead.
     /// </summary>
     public int GetQuestObjectsCount()
     {

@@ -25,8 +25,7 @@ public class s_Tut_Object : MonoBehaviour {
     }
 
     /// <summary>
-    /// isTutorialNow is 1 while the message opens; its OpenEvent sets 2. With no animator the
-    /// message is shown at once.
+    /// isTutorialNow is 1 while the message opens; its OpenEvent sets 2.
     /// </summary>
     public void Open() {
         progress = 0;
@@ -42,12 +41,7 @@ public class s_Tut_Object : MonoBehaviour {
             arrowsReady = true;
         }
 
-        if (anim != null) {
-            anim.Play("tut_open");
-        }
-        else {
-            s_Common.isTutorialNow = 2;
-        }
+        anim.Play("tut_open");
     }
 
     /// <summary>

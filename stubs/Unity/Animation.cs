@@ -35,6 +35,7 @@ namespace UnityEngine
     {
         [SerializeField] internal string name;
         [SerializeField] internal AnimationClip clip;
+        [SerializeField] internal string next;   // an Animator state's transition at its exit time
 
         [field: SerializeField] public float speed { get; set; } = 1f;
     }
@@ -50,12 +51,14 @@ namespace UnityEngine
         public bool IsName(string name) => state != null && (name == state || name == "Base Layer." + state);
     }
 
-    // An Animator's states by name; the first added is the default state.
+    // An Animator's states by name; the first added is the default state. A state with a next one
+    // goes on to it when its clip ends.
     public sealed class RuntimeAnimatorController : Object
     {
         internal readonly List<AnimationState> states = new List<AnimationState>();
 
-        public void AddState(string name, AnimationClip clip) => states.Add(new AnimationState { name = name, clip = clip });
+        public void AddState(string name, AnimationClip clip, string next = null)
+            => states.Add(new AnimationState { name = name, clip = clip, next = next });
 
         internal AnimationState Find(string name) => states.Find(s => s.name == name);
     }
@@ -205,7 +208,12 @@ namespace UnityEngine
             player.Start(s?.name, s?.clip);
         }
 
-        public void Update(float deltaTime) => player.Advance(deltaTime * speed, go);
+        public void Update(float deltaTime)
+        {
+            player.Advance(deltaTime * speed, go);
+            string next = player.playing || m_Controller == null ? null : m_Controller.Find(player.state)?.next;
+            if (next != null) player.Start(next, m_Controller.Find(next).clip);
+        }
 
         internal bool Busy => live && player.playing && !player.clip.loop && speed > 0f
             && (updateMode == AnimatorUpdateMode.UnscaledTime || Time.timeScale > 0f);

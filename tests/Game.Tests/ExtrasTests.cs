@@ -66,9 +66,10 @@ public class SoundAndKeysTests
     {
         var play = Anna("--screenshot-mode");
         s_Player.levels[0] = 1;
-        // On the map the interface is hidden for good: the hidden "Levels" can no longer be found.
         play.Do("click Play", "key Fire3");
-        Assert.False(play.Shows("text Map_GUI/title: Map") || GameObject.Find("Levels") != null);
+        Assert.False(play.Shows("text Map_GUI/title: Map") || play.Shows("map medals 10, player at Level_2"));
+        play.Do("key Fire3");
+        Assert.True(play.Shows("text Map_GUI/title: Map") && play.Shows("map medals 10, player at Level_2"));
         play.Do("key Cancel");
         Assert.True(play.Shows("scene MainMenu"));
         LevelScene.Grid = LevelScene.DefaultGrid;
@@ -134,5 +135,12 @@ public class EditorTests
         s_Editor.objIndex = 99;
         play.Do("cell 2 1");
         Assert.True(play.Shows("row 1: -   B99 A"));
+        // A box takes its own ground, and gives it back when taken away, replaced or hidden.
+        s_Editor.objIndex = 59;
+        play.Do("cell 1 2", "cell 1 2", "cell 2 2", "over 2 2", "key Fire2", "cell 1 2");
+        s_Editor.objIndex = 3;
+        play.Do("cell 1 2");
+        Assert.True(play.Shows("row 1: -   B99 A") && play.Shows("row 2: B4  -   R"));
+        Assert.Empty(EngineHost.Messages);
     }
 }

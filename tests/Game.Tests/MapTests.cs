@@ -92,9 +92,12 @@ public class MapTests
         Assert.DoesNotContain("text Roll/title: Game", HostScreen.Snapshot());
         play.Do("key Cancel");
         Assert.True(play.Shows("scene MainMenu"));
-        s_Player.levels[0] = 1;
-        play.Do("click Play", "click Options", "click Credits", "click Credits/Close");
-        Assert.True(play.Shows("scene Map"));
+        // From a level's pause menu, where time stands still: the credits run and go back to the level.
+        LevelScene.Grid = "eggs 0\nA . R\n";
+        play.Do("level 0", "click", "key Cancel", "click IGM/Options", "click Credits");
+        Assert.True(play.Shows("scene Credits") && play.Shows("state isCreditsNow=2"));
+        play.Do("click Credits/Close", "click", "cell 1 1", "cell 3 1");
+        Assert.True(play.Shows("scene Location_0") && play.Shows("text ResultMessage/mission_state: Completed"));
     }
 
     [Fact]

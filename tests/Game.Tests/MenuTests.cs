@@ -31,7 +31,7 @@ public class MenuTests
     [Fact]
     public void OptionsSetTheSoundVolumeAndTheSwitchesAndTheNextStartReadsThem()
     {
-        var play = new Play().Do("type \b\b\b\b\b\bAnna", "click EnterName/Ok", "click Options", "click SoundVolume", "click Cursor", "click Tutorial");
+        var play = new Play().Do("type \b\b\b\b\b\bAnna", "click EnterName/Ok", "click Options", "click SoundVolume", "click Cursor", "click Tutorial", "click Fullscreen", "click Fullscreen");
         Assert.True(play.Shows("volume music -9 dB, sound -16.5 dB") && play.Shows("options music=0.7 sound=0.5 fullscreen=True cursor=True tutorial=False"));
         play.Do("click Options/Close").Restart();
         Assert.True(s_SaveData.sfx == 0.5f && s_SaveData.cursor && !s_SaveData.tutorial && !UnityEngine.Cursor.visible);
