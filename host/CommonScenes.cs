@@ -133,6 +133,8 @@ static class CommonScenes
             Clip("logo_middle", 1f, "MiddleEvent@0", "StartFadeOutEvent@0.5", "FinishEvent"),
             Clip("logo_fadeout", 0.5f, "StartFadeOutEvent@0", "FinishEvent"));
         var cydatec = Inactive(SprObj("StudioLogo", root.transform));
+        cydatec.GetComponent<SpriteRenderer>().sprite = UnityEngine.Sprite.Create(new Texture2D(512, 256, TextureFormat.ARGB32, false)
+            { name = "studio_logo" }, new Rect(0f, 0f, 512f, 256f), new Vector2(0.5f, 0.5f), 100f);
         var sCydatec = cydatec.AddComponent<s_CYDATEC_Logo>();
         sCydatec.sfx = cydatec.AddComponent<AudioSource>();
         sCydatec.sfx.clip = Sound("cydatec", 2f);

@@ -32,6 +32,7 @@ public static class GameHost
     {
         ResetStatics();
         EngineHost.Reset();
+        EngineHost.SoundStarted = HostScreen.Effect;
         Application.dataPath = dataPath ?? Path.Combine(RepoRoot, "src");
         s_Common.loadSoundDataFromExternalFiles = options.Contains("--external-sound");
         s_Common.bgScreenshotMode = options.Contains("--screenshot-mode");
@@ -47,7 +48,9 @@ public static class GameHost
         EngineHost.LoadScene(options.Contains("--benchmark") ? "Benchmark03" : "Boot");
         foreach (Type t in typeof(s_Common).Assembly.GetTypes())
             foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>() != null) m.Invoke(null, null);
+                if (m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>() != null)
+                    try { m.Invoke(null, null); }
+                    catch (TargetInvocationException e) { EngineHost.LogException(t.Name + "." + m.Name, e.InnerException); }
     }
 
     // The game keeps its state in static fields; a second start in one process (the tests) puts

@@ -397,12 +397,12 @@ B3 B3 .  E4 R
     }
 
     // The board in the grid's own tokens (the selected piece marked *), the path shown, the
-    // player's figures for the level and the medal of the result window.
+    // player's figures for the level and the medal of the result window; nothing while the level is hidden.
     public static void Describe(List<string> lines)
     {
         s_Level lev = s_Level.instance;
         s_Game game = s_Game.instance;
-        if (lev == null || lev.Map == null || game == null) return;
+        if (lev == null || lev.Map == null || game == null || !lev.gameObject.activeInHierarchy) return;
         for (int y = 1; y < lev.height - 1; y++)
         {
             var row = new StringBuilder("row " + y + ":");

@@ -11,6 +11,8 @@ public static class Program
 {
     const int StillFrames = 25;
     const int MaxFrames = 6000;
+    const string Usage = "commands:";
+    static int framesAhead;   // frames the next run takes before it looks for a still screen
 
     public static int Main(string[] args)
     {
@@ -32,11 +34,27 @@ public static class Program
                 foreach (string l in HostScreen.Snapshot()) Console.WriteLine("  " + l);
                 continue;
             }
-            string error = Command(line);
+            string error = Do(line, ref shown);
             if (error != null) Console.WriteLine("? " + error);
-            else shown = Run(shown);
         }
         return 0;
+    }
+
+    // A screen that a click skips: a splash logo, or a story once it may be skipped.
+    static bool Waiting => s_SplashScreen.instance != null || s_Common.isStoryNow == 2;
+
+    // Acts on one typed command, then runs frames until the screen is still; returns what was wrong
+    // with the command, or null. A waiting screen that can't take the command plays on first.
+    public static string Do(string line, ref List<string> shown)
+    {
+        string error = Command(line);
+        if (error != null && Waiting && !error.StartsWith(Usage))
+        {
+            shown = Run(shown, false);
+            error = Command(line);
+        }
+        if (error == null) shown = Run(shown);
+        return error;
     }
 
     // Acts on one typed command; returns what was wrong with it, or null.
@@ -53,12 +71,18 @@ public static class Program
                 return int.TryParse(arg, out level) ? LevelScene.Open(level) : "level N";
             case "click":
             case "over":
-                if (w[0] == "over" && arg.Contains(' ')) return LevelScene.Cell(arg, false);
+                if (w[0] == "over" && arg.Contains(' ') && int.TryParse(arg.Split(' ')[0], out _)) return LevelScene.Cell(arg, false);
                 if (arg.Length > 0)
                 {
+                    // NAME, or NAME and a point along it (0 its left or top end, 1 the other).
+                    float along;
+                    int space = arg.LastIndexOf(' ');
+                    if (FindShown(arg) != null || space < 0 || !float.TryParse(arg.Substring(space + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out along))
+                        along = 0.5f;
+                    else arg = arg.Substring(0, space);
                     GameObject go = FindShown(arg);
                     if (go == null) return "nothing shown is named " + arg;
-                    EngineHost.MousePosition = Where(go);
+                    EngineHost.MousePosition = Where(go, along);
                 }
                 if (w[0] == "click") EngineHost.Press("Fire1");
                 return null;
@@ -81,10 +105,10 @@ public static class Program
             case "frames":
                 int n;
                 if (!int.TryParse(arg, out n)) return "frames N";
-                EngineHost.Step(n);
+                framesAhead = n;
                 return null;
         }
-        return "commands: click [NAME], over NAME, cell X Y, over X Y, level N, key KEY, type TEXT, frames N, look, quit";
+        return Usage + " click [NAME [AT]], over NAME [AT], cell X Y, over X Y, level N, key KEY, type TEXT, frames N, look, quit";
     }
 
     // The object shown under this name or path end, the last made first.
@@ -98,31 +122,40 @@ public static class Program
         return p;
     }
 
-    static Vector3 Where(GameObject go)
+    // The point of the object's collider at this fraction along its longer side (left to right, or
+    // top to bottom); 0.5 is its middle.
+    static Vector3 Where(GameObject go, float along)
     {
         var box2D = go.GetComponent<BoxCollider2D>();
-        Vector3 p = go.transform.position;
-        return box2D != null ? p + (Vector3)box2D.offset : p;
+        var box = go.GetComponent<BoxCollider>();
+        Vector3 p = go.transform.position + (box2D != null ? (Vector3)box2D.offset : Vector3.zero);
+        Vector2 size = box != null ? (Vector2)box.size : box2D != null ? box2D.size : Vector2.zero;
+        along -= 0.5f;
+        return size.x >= size.y ? p + new Vector3(along * size.x, 0f) : p - new Vector3(0f, along * size.y);
     }
 
     // Runs frames until the screen is still (no load pending, no clip ending, the same lines for a
-    // while), printing the last lines of each scene left on the way; returns the lines shown.
-    public static List<string> Run(List<string> shown)
+    // while) or, if asked, waits to be skipped; prints the last lines of each scene, splash logo
+    // and new award left on the way; returns the lines shown.
+    public static List<string> Run(List<string> shown, bool stopWhenWaiting = true)
     {
         List<string> last = HostScreen.Snapshot();
         int same = 0;
-        for (int i = 0; i < MaxFrames && !EngineHost.QuitRequested; i++)
+        int ahead = framesAhead;
+        framesAhead = 0;
+        for (int i = 0; i < MaxFrames + ahead && !EngineHost.QuitRequested; i++)
         {
+            int heard = HostScreen.EffectsHeard;
             EngineHost.Step();
             List<string> now = HostScreen.Snapshot();
-            if (now[0] != last[0])
+            if (HostScreen.Passing(last, now))
             {
-                HostScreen.PrintChanges(shown, last);
+                HostScreen.PrintChanges(shown, last, heard);
                 shown = last;
             }
             same = now.SequenceEqual(last) ? same + 1 : 0;
             last = now;
-            if (same >= StillFrames && !EngineHost.Busy && !LevelScene.Moving) break;
+            if (i >= ahead && same >= StillFrames && (!EngineHost.Busy && !LevelScene.Moving || stopWhenWaiting && Waiting)) break;
         }
         HostScreen.PrintChanges(shown, last);
         return last;

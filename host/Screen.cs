@@ -1,5 +1,5 @@
-// What the host prints: the active scene, the texts shown, the open windows, the music and the
-// player, as lines; after each command the lines that changed.
+// What the host prints: the active scene, the texts shown, the open windows, the music, the screen
+// and the player, as lines; after each command the lines that changed and the effects played.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -51,6 +51,9 @@ public static class HostScreen
         if (s_Common.isOptionsNow != 0)
             lines.Add(string.Format("options music={0:0.##} sound={1:0.##} fullscreen={2} cursor={3} tutorial={4}",
                 s_SaveData.music, s_SaveData.sfx, s_SaveData.fullscreen, s_SaveData.cursor, s_SaveData.tutorial));
+        bool gameCursor = s_Cursor.instance != null && s_Cursor.instance.gameObject.activeSelf;
+        lines.Add(string.Format("screen {0}x{1} {2}, {3} cursor", UnityEngine.Screen.width, UnityEngine.Screen.height,
+            UnityEngine.Screen.fullScreen ? "full screen" : "window", Cursor.visible ? gameCursor ? "system and game" : "system" : gameCursor ? "game" : "no"));
         if (s_SaveData.players.Count > 0)
             lines.Add("player " + (s_SaveData.GetProfilesCount() > 0 ? s_Player.playername : "(none)") + ", profiles " + s_SaveData.GetProfilesCount());
         var cp = s_ChooseProfile.instance;
@@ -67,6 +70,10 @@ public static class HostScreen
         return lines;
     }
 
+    // The scene changes, or a splash logo or a new award goes away: the lines before are printed.
+    public static bool Passing(List<string> last, List<string> now)
+        => now[0] != last[0] || last.Except(now).Any(l => l.StartsWith("text NewAward/") || l.StartsWith("image ") && s_SplashScreen.instance != null);
+
     static bool Hidden(Transform t)
     {
         for (; t != null; t = t.parent)
@@ -76,9 +83,24 @@ public static class HostScreen
 
     static string Name(Object o) => o != null ? o.name : "(none)";
 
-    public static void PrintChanges(List<string> before, List<string> after)
+    // The lines that changed, then the effects started up to the given count (all by default).
+    public static void PrintChanges(List<string> before, List<string> after, int heard = int.MaxValue)
     {
         foreach (string line in before.Except(after)) System.Console.WriteLine("- " + line);
         foreach (string line in after.Except(before)) System.Console.WriteLine("+ " + line);
+        heard = System.Math.Min(heard, effects.Count);
+        foreach (string effect in effects.Take(heard)) System.Console.WriteLine("* effect " + effect);
+        effects.RemoveRange(0, heard);
+    }
+
+    static readonly List<string> effects = new List<string>();
+    public static int EffectsHeard => effects.Count;
+
+    // A sound the game starts that is no music or ambience: printed with the next changes.
+    public static void Effect(AudioSource source)
+    {
+        var a = s_Audio.instance;
+        if (a == null || System.Array.IndexOf(a.music.music, source) < 0 && System.Array.IndexOf(a.ambience.ambience, source) < 0)
+            effects.Add(source.clip.name);
     }
 }

@@ -37,6 +37,7 @@ namespace UnityEngine
             playing = clip != null;
             paused = false;
             time = 0f;
+            if (playing) EngineHost.SoundStarted?.Invoke(this);
         }
 
         public void Stop()

@@ -29,6 +29,7 @@ namespace UnityEngine
         public static string ActiveScene { get; private set; } = "";
         public static readonly List<string> Messages = new List<string>();
         public static event Action<string> Logged;
+        public static Action<AudioSource> SoundStarted { get; set; }
 
         public static IEnumerable<GameObject> AllObjects
             => objects.Where(o => !o.destroyed && !o.transform.root.gameObject.isPrefab).ToArray();
@@ -38,6 +39,10 @@ namespace UnityEngine
             Messages.Add(message);
             Logged?.Invoke(message);
         }
+
+        // A script's exception, logged as the engine logs one and play goes on: where, the message, its first frame.
+        public static void LogException(string where, Exception e)
+            => Log(where + ": " + e.Message + " " + (e.StackTrace ?? "").Split('\n')[0].Trim());
 
         public static void RegisterScene(string name, Action builder) => scenes[name] = builder;
 
@@ -370,11 +375,7 @@ namespace UnityEngine
             return found;
         }
 
-        internal static void Report(object target, string method, Exception e)
-        {
-            string first = (e.StackTrace ?? "").Split('\n')[0].Trim();
-            EngineHost.Log(target.GetType().Name + "." + method + ": " + e.Message + " " + first);
-        }
+        internal static void Report(object target, string method, Exception e) => EngineHost.LogException(target.GetType().Name + "." + method, e);
 
         // "<LoadSoundData>d__3" -> "LoadSoundData"
         internal static string RoutineName(IEnumerator routine)

@@ -17,10 +17,11 @@ public class BonusTests
     [Fact]
     public void TheBombBurnsBirdsAroundItBreaksWallsUnbindsBoundOnesAndLeavesEggsAndCats()
     {
-        var play = Move("B3 W  BB2 B6\nB1 X1 .   B1\nE4 C1 WB  .\nR  -  -   -\n", "4 2", "3 2");
+        var play = Move("task DestroyWalls 0\nB3 W  BB2 B6\nB1 X1 .   B1\nE4 C1 WB  .\nR  -  -   -\n", "4 2", "3 2");
         Rows(play, ".   .   B2  B6", ".   .   .   .", "E4  C1  W   .");
         // 2 birds matched 30, bomb 50, burned bird 15, wall 70, unbound bird 30, bound wall's first hit 35.
-        Assert.True(play.Shows("score 230, moves 1, quest 1 of 1, gold task failed"));
+        // The wall broken counts for the gold task; the bound wall only lost its bond.
+        Assert.True(play.Shows("score 230, moves 1, quest 1 of 1, gold task open") && play.Shows("text Game_GUI/task: 01"));
         Assert.Equal(new[] { 1, 1, 1, 1, 1 }, new[] { s_Player.bonusesUsed, s_Player.award_BonusesActivated,
             s_Player.award_BirdsWereBurned, s_Player.award_WallsDestroyed, s_Player.award_BirdsUnbounded });
     }

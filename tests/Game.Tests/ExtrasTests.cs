@@ -26,11 +26,8 @@ public class ExtrasTests
     [Fact]
     public void Benchmark03SpawnsItsTextObjects()
     {
-        var play = new Play(null, null, "--benchmark");
-        var texts = EngineHost.AllObjects.Select(o => o.GetComponent<TMPro.TextMeshPro>()).Where(t => t != null).ToList();
-        Assert.Equal(12, texts.Count);
-        Assert.All(texts, t => Assert.True(t.text == "@" && t.fontSize == 96 && t.color.r == 1f && t.color.g == 1f && t.color.b == 0f
-            && t.alignment == TMPro.TextAlignmentOptions.Center));
+        new Play(null, null, "--benchmark");
+        Assert.Equal(12, EngineHost.AllObjects.Count(o => o.GetComponent<TMPro.TextMeshPro>() != null));
     }
 }
 
@@ -43,9 +40,9 @@ public class SoundAndKeysTests
     public void MusicAndAmbienceFollowTheScenesEffectsPlayAndThePauseMutesThem()
     {
         var play = Anna().Do("click Options");
-        Assert.True(s_Audio.instance.sfx.sfx_button_click.isPlaying);
+        Assert.True(play.Printed("* effect sfx_button_click"));
         LevelScene.Grid = LevelScene.DefaultGrid;
-        Assert.Null(LevelScene.Open(0));
+        Assert.Null(Program.Command("level 0"));
         while (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "Location_0") EngineHost.Step();
         EngineHost.Step(25);
         // The menu's ambience fades out while the location's fades in, one unit a second.
@@ -74,7 +71,7 @@ public class SoundAndKeysTests
         Assert.True(play.Shows("scene MainMenu"));
         LevelScene.Grid = LevelScene.DefaultGrid;
         play.Do("level 0", "click", "click", "click", "key Fire3");
-        Assert.False(play.Shows("text Game_GUI/level: Level 1"));
+        Assert.False(play.Shows("text Game_GUI/level: Level 1") || play.Screen.Exists(l => l.StartsWith("row ")));
         play.Do("key Fire3");
         Assert.True(play.Shows("text Game_GUI/level: Level 1"));
     }

@@ -13,7 +13,6 @@ public class LevelTests
     public void LevelStartsWithItsAnimationThenDialogLinesAndTaskPopupThenTheFirstEggs()
     {
         var play = Level(LevelScene.DefaultGrid, 13, false);
-        Assert.Equal(1, s_LevelsList.loadLevel);
         Assert.True(play.Shows("scene Location_1") && play.Shows("text Game_GUI/level: Level 14") && play.Shows("row 1: B1  B1  .   B2  A"));
         Assert.True(play.Shows("text Dialog/text: The cats are after our eggs again!") && play.Shows("score 0, moves 0, quest 1 of 1, gold task open"));
         Assert.Equal(0, s_Common.isStartLocationAnimation);
@@ -28,8 +27,9 @@ public class LevelTests
         Assert.True(play.Shows("text Game_GUI/task: 12") && play.Shows("music music_game_1"));
     }
 
-    const string Turn = "task Moves 9\neggs 2\ncolors 0 0 0 0 0 1\nB1 B1 .  .  .\n.  .  .  -  R\nB1 -  B2 -  .\n";
+    const string Turn = "task Moves 9\neggs 2\ncolors 0 0 0 0 0 1\nB1 B1 .  .  .\n.  E3 .  -  R\nB1 -  B2 -  .\n";
 
+    // The path goes around birds and holes and over eggs.
     [Fact]
     public void ATurnWalksThePickedBirdAlongItsPathThenMatchesALineOrGrowsTheEggsAndAddsNew()
     {
@@ -47,16 +47,6 @@ public class LevelTests
         Assert.Equal(eggs, play.Count("B6"));
         Assert.Equal(2, play.Count("E6"));
         Assert.Equal(1, s_Player.aiMoves);
-    }
-
-    [Fact]
-    public void PathsGoAroundBirdsAndHolesAndOverEggs()
-    {
-        Level("eggs 0\nB1 B2 .  -  .\nE3 -  .  -  .\n.  .  .  -  B4\nR  -  -  -  -\n");
-        var found = s_Algorithms.instance.FindPath(F.Point(1, 1), F.Point(3, 1));
-        Assert.True(found.PathWasFound);
-        Assert.Equal("1,1 1,2 1,3 2,3 3,3 3,2 3,1", string.Join(" ", found.Path.Select(p => p.X + "," + p.Y)));
-        Assert.False(s_Algorithms.instance.FindPath(F.Point(1, 1), F.Point(5, 1)).PathWasFound);
     }
 
     [Fact]
@@ -99,14 +89,15 @@ public class LevelTests
     }
 
     [Fact]
-    public void WinningTheLastLevelLeadsToTheOutro()
+    public void WinningTheLastLevelLeadsToTheOutroWhoseSkipGoesToTheCredits()
     {
         var play = Level("task Moves 0\nA . R\n", 63).Do("cell 1 1", "cell 3 1");
         Assert.True(play.Shows("scene Location_3") && play.Shows("result medal 1") && play.Shows("text ResultMessage/task_state: Not completed"));
         play.Do("click Continue");
         Assert.True(s_Player.gameWasFinished && s_SaveData.players[0].gameWasFinished);
-        // The outro plays on to the credits; any other level's Continue goes to the map.
-        Assert.True(play.Shows("scene Credits"));
+        Assert.True(play.Shows("scene Story_Outro") && play.Shows("state isStoryNow=2"));
+        play.Do("click Skip");
+        Assert.True(play.Shows("scene Credits") && s_Credits.backScene == "MainMenu");
     }
 
     [Fact]

@@ -6,12 +6,7 @@ public class MapTests
 {
     static Play Menu() => new Play().Do("type \b\b\b\b\b\bAnna", "click EnterName/Ok");
 
-    // Steps frames until the condition holds (at most n).
-    static void StepUntil(System.Func<bool> done, int n = 2000)
-    {
-        for (int i = 0; i < n && !done(); i++) EngineHost.Step();
-        Assert.True(done());
-    }
+    const string Won = "eggs 0\nA . R\n";   // a level won by its first move: cell 1 1, cell 3 1
 
     [Fact]
     public void MapShowsMedalsAndThePlayerAndAClickedLevelOpensItsLocation()
@@ -60,27 +55,22 @@ public class MapTests
         Assert.True(play.Shows("state isOptionsNow=2"));
     }
 
+    // Saved progress: fourteen lines of five, and crows' heads past the last threshold of an award
+    // that never raises a pop-up; a line of five passes two thresholds at once.
     [Fact]
     public void NewAwardsPassTheirThresholdsOneMedalAtATimeAndTheProfileKeepsThem()
     {
         var play = Menu();
-        s_Player.award_MaxCombo = 6;
-        s_Player.award_CrownsKilled = 100;
-        s_Awards.CheckForNewAwards();
-        Assert.Equal(0, s_Common.isNewAwardNow);
-        s_Player.award_MaxCombo = 15;
-        s_Awards.CheckForNewAwards();
-        EngineHost.Step();
-        Assert.Contains("text NewAward/value: 7", HostScreen.Snapshot());
-        Assert.Equal(1, s_Player.awards[4]);
-        StepUntil(() => HostScreen.Snapshot().Contains("text NewAward/value: 15"));
-        Assert.Equal(2, s_Player.awards[4]);
-        Assert.Equal(0, s_Player.awards[9]);
-        s_Player.Save();
-        play.Restart();
-        Assert.Equal(2, s_Player.awards[4]);
-        s_Awards.CheckForNewAwards();
-        Assert.Equal(0, s_Common.isNewAwardNow);
+        (s_Player.award_Match5moves, s_Player.award_CrownsKilled) = (14, 100);
+        LevelScene.Grid = "eggs 0\nB1 B1 .  B1 B1\nA  .  B1 .  R\n";
+        play.Do("level 0", "click", "cell 3 2", "cell 3 1");
+        Assert.True(play.Printed("+ text NewAward/value: 5") && play.Printed("+ text NewAward/value: 15"));
+        Assert.Equal(2, play.Output.Split("+ text NewAward/value: ").Length - 1);
+        play.Do("cell 1 2", "cell 5 2");
+        Assert.True(play.Shows("result medal 1") && !play.Output.Contains("NewAward"));
+        // The medals won are kept: the next line of five, at the next start, raises none again.
+        var next = play.Restart().Do("level 0", "click", "cell 3 2", "cell 3 1");
+        Assert.True(next.Shows("score 75, moves 1, quest 1 of 1, gold task failed") && !next.Output.Contains("NewAward"));
     }
 
     [Fact]
@@ -88,8 +78,8 @@ public class MapTests
     {
         var play = Menu().Do("click Options", "click Credits");
         Assert.True(play.Shows("scene Credits") && play.Shows("text Roll/title: Game") && play.Shows("text Roll/name: You, for playing"));
-        EngineHost.Step(300);
-        Assert.DoesNotContain("text Roll/title: Game", HostScreen.Snapshot());
+        play.Do("frames 300");
+        Assert.False(play.Shows("text Roll/title: Game"));
         play.Do("key Cancel");
         Assert.True(play.Shows("scene MainMenu"));
         // From a level's pause menu, where time stands still: the credits run and go back to the level.
@@ -100,32 +90,32 @@ public class MapTests
         Assert.True(play.Shows("scene Location_0") && play.Shows("text ResultMessage/mission_state: Completed"));
     }
 
+    // The stories wait for a click on Skip while they play.
     [Fact]
-    public void SkippingTheIntroGoesToTheMapAndTheOutroPlaysToTheCreditsThenTheMenu()
+    public void StoriesPlayOnToWhereTheyEndTheIntroToTheMapTheOutroToTheCreditsThenTheMenu()
     {
-        var play = Menu();
-        Assert.Null(Program.Command("click Play"));
-        StepUntil(() => s_Common.isStoryNow == 2);
-        play.Do("click Skip");
+        var play = Menu().Do("click Play");
+        Assert.True(play.Shows("scene Story_intro") && play.Shows("text Scenes/Skip: Skip") && play.Printed("* effect intro"));
+        play.Do("frames 600");
         Assert.True(play.Shows("scene Map"));
-        s_Loading.ChangeScene("Story_Outro");
-        play.Do("frames 1");
-        Assert.True(play.Shows("scene Credits") && s_Credits.backScene == "MainMenu");
-        s_Loading.ChangeScene("Story_Outro");
-        StepUntil(() => s_Common.isStoryNow == 2);
-        play.Do("click Skip");
+        LevelScene.Grid = Won;
+        play.Do("level 63", "click", "cell 1 1", "cell 3 1", "click Continue");
+        Assert.True(play.Shows("scene Story_Outro") && play.Shows("text Scenes/Skip: Skip"));
+        play.Do("frames 600");
         Assert.True(play.Shows("scene Credits"));
+        play.Do("key Cancel");
+        Assert.True(play.Shows("scene MainMenu"));
     }
 
     [Fact]
-    public void PlayGoesToTheIntroOnAFirstGameElseStraightToTheMap()
+    public void PlayGoesToTheIntroOnAFirstGameWhoseSkipGoesToTheMapElseStraightToTheMap()
     {
         var play = Menu().Do("click Play");
-        Assert.True(play.Shows("scene Map") && (object)s_Intro.instance != null);
-        play.Do("key Cancel");
-        s_Player.levels[0] = 1;
-        s_Intro.instance = null;
-        play.Do("click Play");
-        Assert.True(play.Shows("scene Map") && (object)s_Intro.instance == null);
+        Assert.True(play.Shows("scene Story_intro"));
+        play.Do("click Skip");
+        Assert.True(play.Shows("scene Map"));
+        LevelScene.Grid = Won;
+        play.Do("click Level_1", "click", "cell 1 1", "cell 3 1", "click Continue", "click Menu", "click Play");
+        Assert.True(play.Shows("scene Map") && !play.Output.Contains("Story_intro"));
     }
 }

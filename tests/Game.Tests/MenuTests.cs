@@ -28,13 +28,16 @@ public class MenuTests
         Assert.True(play.Shows("player Anna, profiles 1") && !play.Shows("text ChooseProfile/name_1: Player"));
     }
 
+    // A trackbar takes the point clicked along it; a checkbox takes a second click once its click is over.
     [Fact]
-    public void OptionsSetTheSoundVolumeAndTheSwitchesAndTheNextStartReadsThem()
+    public void OptionsSetTheVolumesAndTheSwitchesAndTheNextStartAppliesThem()
     {
-        var play = new Play().Do("type \b\b\b\b\b\bAnna", "click EnterName/Ok", "click Options", "click SoundVolume", "click Cursor", "click Tutorial", "click Fullscreen", "click Fullscreen");
-        Assert.True(play.Shows("volume music -9 dB, sound -16.5 dB") && play.Shows("options music=0.7 sound=0.5 fullscreen=True cursor=True tutorial=False"));
-        play.Do("click Options/Close").Restart();
-        Assert.True(s_SaveData.sfx == 0.5f && s_SaveData.cursor && !s_SaveData.tutorial && !UnityEngine.Cursor.visible);
+        var play = new Play().Do("type \b\b\b\b\b\bAnna", "click EnterName/Ok", "click Options", "click MusicVolume 0.25", "click SoundVolume",
+            "click Fullscreen", "click Cursor", "click Tutorial", "click Tutorial");
+        Assert.True(play.Shows("volume music -29.6 dB, sound -16.5 dB") && play.Shows("screen 1536x864 window, game cursor"));
+        Assert.True(play.Shows("options music=0.25 sound=0.5 fullscreen=False cursor=True tutorial=True"));
+        var next = play.Do("click Tutorial", "click Options/Close").Restart();
+        Assert.True(next.Shows("volume music -29.6 dB, sound -16.5 dB") && next.Shows("screen 1536x864 window, game cursor") && !s_SaveData.tutorial);
     }
 
     // The refused names and profile limits; each notice closes with its Ok, or the next clicks would be blocked.

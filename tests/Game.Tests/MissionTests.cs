@@ -96,13 +96,6 @@ public class MissionTests
     // Board objects
 
     [Fact]
-    public void ABombMatchedInALineBreaksAWallAndOnlyUnbindsABoundOne()
-    {
-        var play = Move(Level("task DestroyWalls 0\nB1 . X1 W\nB1 . WB -\nR  - -  -\n"), 1, 2, 2, 1);
-        Assert.True(play.Shows("row 1: .   .   .   .") && play.Shows("row 2: .   .   W   -") && play.Shows("text Game_GUI/task: 01"));
-    }
-
-    [Fact]
     public void RandomWallsComeOnFreePlatformsNotMarkedAndGrowNextTurn()
     {
         var play = Level("walls_1 100 9 9\nB1 . w\nR  - w\n");

@@ -12,13 +12,30 @@ public sealed class Play : IDisposable
 {
     public readonly string Home;
     public List<string> Screen;
+    public string Output;   // what the host printed for the last commands
 
-    public Play(string home = null, string dataPath = null, params string[] options)
+    // The program started and run on past the splash to the first still screen.
+    public Play(string home = null, string dataPath = null, params string[] options) : this(home, dataPath, true, options) { }
+
+    Play(string home, string dataPath, bool pastSplash, string[] options)
     {
         Home = home ?? Directory.CreateTempSubdirectory("game").FullName;
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Home);
         GameHost.Start(dataPath, options);
-        Screen = Program.Run(new List<string>());
+        Printing(() => Screen = Program.Run(new List<string>(), !pastSplash));
+    }
+
+    // The program started as the host starts it: waiting at the splash's first logo.
+    public static Play Boot(string dataPath) => new Play(null, dataPath, false, new string[0]);
+
+    void Printing(Action run)
+    {
+        var output = new StringWriter();
+        TextWriter stdout = Console.Out;
+        Console.SetOut(output);
+        try { run(); }
+        finally { Console.SetOut(stdout); }
+        Output = output.ToString();
     }
 
     // A folder holding a data folder "Data" with the bundled texts, for files put beside it.
@@ -37,16 +54,17 @@ public sealed class Play : IDisposable
         File.WriteAllText(Path.Combine(root, path), text);
     }
 
-    // A typed command, then frames until the screen is still.
+    // Typed commands, each followed by frames until the screen is still, as the host takes them.
     public Play Do(params string[] commands)
     {
-        foreach (string c in commands)
+        Printing(() =>
         {
-            Assert.Null(Program.Command(c));
-            Screen = Program.Run(Screen);
-        }
+            foreach (string c in commands) Assert.Null(Program.Do(c, ref Screen));
+        });
         return this;
     }
+
+    public bool Printed(string line) => Output.Split('\n').Contains(line);
 
     public bool Shows(string line) => Screen.Contains(line);
 
