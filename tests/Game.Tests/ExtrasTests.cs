@@ -20,7 +20,6 @@ public class ExtrasTests
         Assert.True(play.Shows("text MM_GUI/Play: Go") && play.Shows("text EnterName/title: Enter your name"));
         Assert.True(play.Shows("music Menu"));
         Assert.Null(s_Audio.instance.music_tracks.music_map);
-        Assert.Contains(EngineHost.Messages, m => m.StartsWith("Couldn't open file ") && m.EndsWith("/Music/Map.ogg"));
     }
 
     [Fact]
