@@ -397,7 +397,8 @@ B3 B3 .  E4 R
     }
 
     // The board in the grid's own tokens (the selected piece marked *), the path shown, the
-    // player's figures for the level and the medal of the result window; nothing while the level is hidden.
+    // player's figures for the level and the medal of the result window; nothing while the level
+    // is hidden.
     public static void Describe(List<string> lines)
     {
         s_Level lev = s_Level.instance;

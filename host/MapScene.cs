@@ -110,9 +110,9 @@ static class MapScene
         return a;
     }
 
-    // One line of what the map shows (nothing while the markers are hidden): the medal of each level up to the last shown ("." for a
-    // hidden marker) and the marker the player stands on; while the awards window is open, the
-    // medal of each award row and how far they are scrolled.
+    // One line of what the map shows (nothing while the markers are hidden): the medal of each
+    // level up to the last shown ("." for a hidden marker) and the marker the player stands on;
+    // while the awards window is open, the medal of each award row and how far they are scrolled.
     public static void Describe(List<string> lines)
     {
         if (levels == null || !levels.gameObject.activeInHierarchy) return;

@@ -75,11 +75,11 @@ public static class Program
                 if (arg.Length > 0)
                 {
                     // NAME, or NAME and a point along it (0 its left or top end, 1 the other).
-                    float along;
+                    float along = 0.5f;
                     int space = arg.LastIndexOf(' ');
-                    if (FindShown(arg) != null || space < 0 || !float.TryParse(arg.Substring(space + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out along))
-                        along = 0.5f;
-                    else arg = arg.Substring(0, space);
+                    if (FindShown(arg) == null && space > 0
+                        && float.TryParse(arg.Substring(space + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out float at))
+                        (arg, along) = (arg.Substring(0, space), at);
                     GameObject go = FindShown(arg);
                     if (go == null) return "nothing shown is named " + arg;
                     EngineHost.MousePosition = Where(go, along);
