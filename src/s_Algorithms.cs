@@ -8,6 +8,8 @@ public class s_Algorithms : MonoBehaviour {
 	[HideInInspector] public s_Game sGame;
 
 	private int[,] tmpMap;
+	// The map as PrepareMapForAlg leaves it, before the wave writes its steps over the arrow cells.
+	private int[,] arrowMap;
 
 
 	void Start () {
@@ -129,12 +131,13 @@ public class s_Algorithms : MonoBehaviour {
 		else {
 			tmpMap[iFinish.X, iFinish.Y] = -999;
 		}
-		
+		arrowMap = (int[,])tmpMap.Clone();
 	}
 	
 	/// <summary>
 	/// Steps one cell back along the wave if the neighbour holds exactly StepIndex - 1; on success
-	/// it moves tX/tY, lowers StepIndex and appends the cell to the path.
+	/// it moves tX/tY, lowers StepIndex and appends the cell to the path. An arrow cell is left only
+	/// against its arrow.
 	/// </summary>
 	private bool CheckBackStep(ref int tX, ref int tY,
 	                           int iDir, ref int StepIndex, ref TAlgResult result) {
@@ -142,6 +145,11 @@ public class s_Algorithms : MonoBehaviour {
         int w = sLevel.width;
         int h = sLevel.height;
 
+		// An arrow cell (-1000 - j, or -1100 - j as the finish) was entered moving in direction j,
+		// so the trace leaves it only the opposite way.
+		if (arrowMap[tX, tY] <= -1000 && iDir != (-arrowMap[tX, tY] % 100 + 2) % 4) {
+			return false;
+		}
         if (tX + F.dir[iDir].X >= 1 && tX + F.dir[iDir].X < w && tY + F.dir[iDir].Y >= 1 && tY + F.dir[iDir].Y < h &&
 		    tmpMap[tX + F.dir[iDir].X, tY + F.dir[iDir].Y] == StepIndex - 1 && StepIndex != 0) {
 			

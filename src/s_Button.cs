@@ -34,6 +34,7 @@ public class s_Button : MonoBehaviour
     public  Color gsTxtColor;
     public  Color lightTxtColor;
     private Color lightColor;
+    private Vector3? captionPos;
     /// <summary>
     /// Collider widths in pixels, indexed by textData.template, so a template index must stay below
     /// the array length (12).
@@ -179,9 +180,10 @@ public class s_Button : MonoBehaviour
         textObject.enableWordWrapping = textData.wordWrap;
         tr.localScale = new Vector3(textData.scale.x, textData.scale.y, 1f);
         Transform textTr = textObject.transform;
-        // The offset is added to the current position, so each call moves the caption again.
-        // Repeated calls through SetEnabled add up.
-        textTr.localPosition = textTr.localPosition + new Vector3(textData.offSet.x, textData.offSet.y, 0f);
+        // The offset is added to the caption's first position, so calls through SetEnabled leave
+        // it in place.
+        if (captionPos == null) captionPos = textTr.localPosition;
+        textTr.localPosition = captionPos.Value + new Vector3(textData.offSet.x, textData.offSet.y, 0f);
         textTr.localScale = new Vector3(textData.textScale.x, textData.textScale.y, 1f);
         Sprite sp = GetComponent<SpriteRenderer>().sprite;
         BoxCollider2D bc2d = GetComponent<BoxCollider2D>();
@@ -476,8 +478,7 @@ public class s_Button : MonoBehaviour
     }
 
     /// <summary>
-    /// Changing enabled rebuilds the whole button through AssignButton, which also shifts the
-    /// caption offset again.
+    /// Changing enabled rebuilds the whole button through AssignButton.
     /// </summary>
     public void SetEnabled(bool value)
     {

@@ -65,6 +65,7 @@ public class s_EnergyBlock : MonoBehaviour {
 
 		if (sPl_orig.objLight != null) {
 			
+			Destroy(sPl_orig.objLight);
 			sPl_orig.objLight = Instantiate(sPl_orig.pReactorClosedLightedObj, transform.position, 
 									Quaternion.identity) as GameObject;
 			

@@ -45,7 +45,7 @@ public class s_Game_GUI : MonoBehaviour {
 			this.UpdateTasksInfo();
 			if (s_Level.instance.sLevOpt.mission != TMission.Boss) {
 				this.UpdateTask0Value(s_Player.quest_objects_left);
-				this.UpdateTask1Value(s_Level.instance.sLevOpt.task.value);
+				this.task1txt.text = this.UpdateTask1Value(s_Level.instance.sLevOpt.task.value);
 			}
 			int curLev = s_Player.level + 1;
 			levTxt.text = s_Text.level_title.text + " " + curLev;

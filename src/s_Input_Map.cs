@@ -110,27 +110,25 @@ public class s_Input_Map : MonoBehaviour
 					}
 				}
 			}
+		}
 
-			// This runs inside the hit loop, so it happens once per hit and never when the ray
-			// hits nothing.
-			if (isMouseOverCaption)
+		// This runs once after the hit loop, so it also applies when the ray hits nothing.
+		if (isMouseOverCaption)
+		{
+			s_Button.lastOverButtonHash = 0;
+
+			if (Input.GetButtonDown("Fire1"))
 			{
-				s_Button.lastOverButtonHash = 0;
-
-				if (Input.GetButtonDown("Fire1"))
+				// Check if Options window is on
+				if (!isOptionsWindowFound && s_Options.instance != null && s_Options.instance.gameObject.activeSelf && 
+				    s_Common.CheckMouseBlock(TCheckMouseBlock.Options) && s_Common.isOptionsNow == (int)TOptionsNow.On)
 				{
-					// Check if Options window is on
-					if (!isOptionsWindowFound && s_Options.instance != null && s_Options.instance.gameObject.activeSelf && 
-					    s_Common.CheckMouseBlock(TCheckMouseBlock.Options) && s_Common.isOptionsNow == (int)TOptionsNow.On)
-					{
-							s_Options.instance.Close();
-					}
-
-					bool isTutorialAction = s_Tutorial.CheckForTutorialAction(TTutorialAction.Click);
-					// Returning here stops handling the remaining hits for this frame while a
-					// tutorial is active.
-					if (isTutorialAction && s_Common.isTutorialNow > 0) return;
+						s_Options.instance.Close();
 				}
+
+				bool isTutorialAction = s_Tutorial.CheckForTutorialAction(TTutorialAction.Click);
+				// A click that the tutorial takes as its Click action ends the frame's input.
+				if (isTutorialAction && s_Common.isTutorialNow > 0) return;
 			}
 		}
 	}

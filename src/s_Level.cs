@@ -924,9 +924,9 @@ public class s_Level : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the percentage of ordinary playable cells that are filled, as 100 minus the
+    /// Returns the percentage of ordinary playable cells that are clean, as 100 minus the
     /// percentage that are occupied. With 40 cells and 10 occupied it returns 100 - 25 = 75. When
-    /// no cell is occupied it returns 0.
+    /// there is no such cell it returns 0.
     /// </summary>
     public int GetLevelCleanness()
     {
@@ -951,7 +951,7 @@ public class s_Level : MonoBehaviour
             }
         }
 
-        if (notClean != 0)
+        if (count != 0)
         {
             return (100 - (100 * notClean) / count);
         }

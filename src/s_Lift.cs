@@ -81,10 +81,8 @@ public class s_Lift : MonoBehaviour
                 }
                 else
                 {
-                    // An empty lift hides its carried item and returns before inMotion is set, so
-                    // it stays put and pos is unchanged.
+                    // An empty lift hides its carried item and travels empty.
                     sObj.gameObject.SetActive(false);
-                    return;
                 }
             }
             else
@@ -105,7 +103,6 @@ public class s_Lift : MonoBehaviour
                 else
                 {
                     sObj.gameObject.SetActive(false);
-                    return;
                 }
             }
             // Both platform sprites stay hidden in transit. Only the moving copy, which uses the

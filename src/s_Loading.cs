@@ -85,10 +85,17 @@ public class s_Loading : MonoBehaviour {
             if (Application.systemLanguage == SystemLanguage.Russian) {
                 this.logotip_en.SetActive(false);
                 this.logotip_ru.SetActive(true);
+                this.logotip_de.SetActive(false);
+            }
+            else if (Application.systemLanguage == SystemLanguage.German) {
+                this.logotip_en.SetActive(false);
+                this.logotip_ru.SetActive(false);
+                this.logotip_de.SetActive(true);
             }
             else {
                 this.logotip_en.SetActive(true);
                 this.logotip_ru.SetActive(false);                
+                this.logotip_de.SetActive(false);
             }
         }
         else if (s_Common.debugLanguage == "ru") {

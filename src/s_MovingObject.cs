@@ -250,8 +250,8 @@ public class s_MovingObject : MonoBehaviour {
 		timeCounter += Time.deltaTime * speed;
 		tr.localPosition = Vector2.Lerp(vA, vB, timeCounter);
 		// Any overshoot past 1 is dropped when the counter resets, so each segment starts exactly
-		// at the previous cell.
-		if (timeCounter >= 1f) {
+		// at the previous cell. A piece that Finish leaves active rests at the path's end.
+		if (timeCounter >= 1f && pathIndex < path.Count - 1) {
 			pathIndex ++;
 			Animation platformAnim = sLevel.Map[path[pathIndex].X, path[pathIndex].Y].GetComponent<Animation>();
 			platformAnim.Stop();

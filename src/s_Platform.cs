@@ -309,8 +309,8 @@ public class s_Platform : MonoBehaviour
 
 
 	/// <summary>
-	/// Type-7 objects never light. The other flag uses the same gate, reactor, sea-nestling, boss
-	/// and path rules as a click.
+	/// Type-7 objects never light. The other flag uses the same gate, reactor, sea-nestling, boss,
+	/// snow and path rules as a click.
 	/// </summary>
 	bool CheckLight() // Этот метод проверяет - нужно ли подсвечивать данную платформу при наведении на нее курсором или куда угодно
 	{
@@ -336,6 +336,10 @@ public class s_Platform : MonoBehaviour
 			flag = false;
 		}
 		else if (CheckBoss() == false)
+		{
+			flag = false;
+		}
+		else if (CheckSnow() == false)
 		{
 			flag = false;
 		}

@@ -146,9 +146,10 @@ public class s_SaveData : MonoBehaviour {
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new ProfileSaveBinder();
-            FileStream file = File.Open(path, FileMode.Open);
-            saveData = (ProfileSave)bf.Deserialize(file);
-            file.Close();
+            using (FileStream file = File.Open(path, FileMode.Open))
+            {
+                saveData = (ProfileSave)bf.Deserialize(file);
+            }
         }
 
         return saveData;

@@ -42,7 +42,7 @@ public class s_ShowPath : MonoBehaviour {
 				
 				for(int i=0; i<max; i++)
 				{
-					fxTr.position = emitters[Random.Range(0,count-1)];
+					fxTr.position = emitters[Random.Range(0,count)];
 					fx.Emit(1);
 				}
 			}

@@ -162,6 +162,10 @@ public class s_Audio : MonoBehaviour
 
 	public void StopMusic()
 	{
+		if (music.index >=0)
+		{
+			musicAnim[ music.index].Play("music_fade_out");
+		}
 		music.index = -1;
 	}
 	

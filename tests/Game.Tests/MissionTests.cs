@@ -56,7 +56,8 @@ public class MissionTests
     [Fact]
     public void TheShovelDigsUpTheBoxAndTheLastBoxWins()
     {
-        var play = Move(Level("mission Boxes\nS . D\n"), 1, 1, 3, 1);
+        var play = Move(Level("mission Boxes\ntask ClearField 100\nS . D\n"), 1, 1, 3, 1);
+        // The field left empty is all clean, which is the gold task.
         Assert.True(play.Shows("row 1: .   .   .") && s_Player.quest_objects_left == 0 && Won(play));
     }
 
@@ -133,6 +134,8 @@ public class MissionTests
         Assert.True(play.Shows("path 1,1 2,1 3,1"));
         play.Do("cell 3 1", "cell 3 1", "over 1 1");
         Assert.True(play.Shows("path 3,1 3,2 2,2 1,2 1,1"));
+        // The path leaves the arrow back the way it came in, though another neighbour is as near.
+        Assert.True(Level("B1 . -\n.  > -\nR  . -\n").Do("cell 1 1", "over 2 3").Shows("path 1,1 1,2 2,2 2,3"));
     }
 
     [Fact]
