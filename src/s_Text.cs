@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
 using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;
@@ -20,6 +21,10 @@ public class s_Text
     /// file.
     /// </summary>
     public static bool textWereLoaded = false;
+
+    // Each text object's local position before AssignText first moved it by an offset.
+    static readonly ConditionalWeakTable<Transform, StrongBox<Vector3>> textPlaces =
+        new ConditionalWeakTable<Transform, StrongBox<Vector3>>();
 
     public static string Default_Player_Name;
 
@@ -179,8 +184,8 @@ public class s_Text
     }
 
     /// <summary>
-    /// The object must carry a TextMeshPro component. The offset is added to the current local
-    /// position, so calling this twice on one object moves it twice.
+    /// The object must carry a TextMeshPro component. The offset is added to the object's first
+    /// local position, so calling this again on one object leaves it in place.
     /// </summary>
     public static void AssignText(GameObject iObject, txt_Text iText) 
     {
@@ -194,7 +199,8 @@ public class s_Text
         tmp.enableWordWrapping = iText.wordWrap;
 
         Transform tr = tmp.transform;
-        tr.localPosition += new Vector3(iText.offSet.x, iText.offSet.y, 0f);
+        Vector3 place = textPlaces.GetValue(tr, t => new StrongBox<Vector3>(t.localPosition)).Value;
+        tr.localPosition = place + new Vector3(iText.offSet.x, iText.offSet.y, 0f);
     }
 
     /// <summary>

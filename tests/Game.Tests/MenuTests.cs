@@ -19,15 +19,17 @@ public class MenuTests
     public void ChooseProfileHighlightsAndChoosesARowAndDeletesOneAfterAsking()
     {
         var play = new Play().Do("type \b\b\b\b\b\bAnna", "click EnterName/Ok");
-        s_Text.ChoosePlayer_Choose_button.offSet = new Vector2(0f, 0.5f);
+        (s_Text.ChoosePlayer_Choose_button.offSet, s_Text.ChoosePlayer_Title.offSet) = (new Vector2(0f, 0.5f), new Vector2(0f, 0.5f));
         play.Do("click WelcomeMessage", "click ChooseProfile/Create", "click EnterName/Ok", "click WelcomeMessage", "over name_1");
         Assert.True(play.Shows("text ChooseProfile/name_0: Player") && play.Shows("lighted Anna"));
         play.Do("click name_1", "click Choose");
         Assert.True(play.Shows("text WelcomeMessage/title: Welcome, Anna") && play.Shows("player Anna, profiles 2"));
         play.Do("click WelcomeMessage", "click name_1", "click Delete", "click No", "click Delete");
         Assert.True(play.Shows("text Message/text: Delete this profile?") && play.Shows("text ChooseProfile/name_1: Player"));
-        // The Choose caption keeps its offset however often the button is greyed out and back.
+        // The Choose caption and the title keep their offsets however often the button is greyed out
+        // and back and the window opens.
         Assert.Equal(new Vector3(0f, 0.5f, 0f), s_MM_GUI.instance.chooseProfile.sBtn_choose.textObject.transform.localPosition);
+        Assert.Equal(new Vector3(0f, 5f, 0f), s_MM_GUI.instance.chooseProfile.titleObj.transform.localPosition);
         play.Do("click Yes");
         Assert.True(play.Shows("player Anna, profiles 1") && !play.Shows("text ChooseProfile/name_1: Player"));
     }
