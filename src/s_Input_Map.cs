@@ -127,7 +127,7 @@ public class s_Input_Map : MonoBehaviour
 				}
 
 				bool isTutorialAction = s_Tutorial.CheckForTutorialAction(TTutorialAction.Click);
-				// A click that the tutorial takes as its Click action ends the frame's input.
+				// Each click is offered to the tutorial as its Click action.
 				if (isTutorialAction && s_Common.isTutorialNow > 0) return;
 			}
 		}
