@@ -1,10 +1,10 @@
 namespace Poly2Tri
 {
+    /// <summary>
+    /// CW is zero, and Collinear marks points lying on one line.
+    /// </summary>
     public enum Orientation
     {
-        /// <summary>
-        /// CW is zero, and Collinear marks points lying on one line.
-        /// </summary>
         CW,
         CCW,
         Collinear

@@ -1,10 +1,10 @@
 namespace Poly2Tri
 {
+    /// <summary>
+    /// Unconstrained is zero, the default mode for an unset field.
+    /// </summary>
     public enum TriangulationMode
     {
-        /// <summary>
-        /// Unconstrained is zero, the default mode for an unset field.
-        /// </summary>
         Unconstrained,
         Constrained,
         Polygon

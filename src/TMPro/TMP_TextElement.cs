@@ -44,12 +44,12 @@ namespace TMPro
     }
 
 
+    /// <summary>
+    /// Values are explicit, so reordering the members keeps saved masking settings.
+    /// </summary>
     public enum MaskingTypes
     {
         MaskOff = 0,                    // Disable Masking
-        /// <summary>
-        /// Values are explicit, so reordering the members keeps saved masking settings.
-        /// </summary>
         MaskHard = 1,
         MaskSoft = 2
     };
