@@ -40,7 +40,7 @@ public class s_Button : MonoBehaviour
     /// the array length (12).
     /// </summary>
     private int[] widths = { 68, 80, 110, 140, 170, 200, 230, 260, 290, 320, 350, 380 };
-    private Vector2 ttt;
+    private Vector2 lightLocalPos;
     /// <summary>
     /// Hash of the last control the pointer was over. It is shared with s_CheckBox so the hover
     /// sound plays once per new control, not on every frame over the same one.
@@ -197,10 +197,10 @@ public class s_Button : MonoBehaviour
         BoxCollider bc = GetComponent<BoxCollider>();
         if ((bc != null) && (widths.Length >= textData.template - 1))
         {
-            float h = (float)widths[textData.template] / 88.888f;
+            float w = (float)widths[textData.template] / 88.888f;
             // Only x and y of the 3D collider are set here; the Vector2 is widened back to a
             // Vector3 with z set to 0.
-            bc.size = (Vector2)new Vector2(h, bc.size.y);
+            bc.size = (Vector2)new Vector2(w, bc.size.y);
         }
         Transform trCaption = tr.Find("caption");
         TMPro.TextContainer tc = trCaption.GetComponent<TMPro.TextContainer>();
@@ -227,7 +227,7 @@ public class s_Button : MonoBehaviour
             lightSpr.sortingOrder = GetComponent<SpriteRenderer>().sortingOrder + 1;
             lightSpr.sprite = GetComponent<SpriteRenderer>().sprite;
             lightObj.SetActive(false);
-            ttt = lightObj.transform.localPosition;
+            lightLocalPos = lightObj.transform.localPosition;
         }
         if (greenLightObj != null)
         {
@@ -432,10 +432,10 @@ public class s_Button : MonoBehaviour
                                                             // intro goes on to the map; any other story goes
                                                             // to the credits and then on to the main menu.
                                                             s_Common.isStoryNow = 0;
-                                                            s_StoryCommon sa = owner.GetComponent<s_StoryCommon>();
-                                                            if (sa != null)
+                                                            s_StoryCommon sStory = owner.GetComponent<s_StoryCommon>();
+                                                            if (sStory != null)
                                                             {
-                                                                if (sa.kind == TStoryKind.Intro)
+                                                                if (sStory.kind == TStoryKind.Intro)
                                                                 {
                                                                     s_Fade.ChangeScene("Map", "slow", false);
                                                                 }
@@ -559,14 +559,14 @@ public class s_Button : MonoBehaviour
     /// </summary>
     public static void CheckMouseOver(Vector2 v)
     {
-        RaycastHit2D[] objects = Physics2D.RaycastAll(v, Vector2.zero);
-        foreach (RaycastHit2D obj in objects)
+        RaycastHit2D[] hits = Physics2D.RaycastAll(v, Vector2.zero);
+        foreach (RaycastHit2D hit in hits)
         {
-            if (obj.transform != null)
+            if (hit.transform != null)
             {
-                if (obj.collider.gameObject.tag == "Button")
+                if (hit.collider.gameObject.tag == "Button")
                 {
-                    obj.collider.GetComponent<s_Button>().LightUp();
+                    hit.collider.GetComponent<s_Button>().LightUp();
                 }
             }
         }
@@ -581,15 +581,15 @@ public class s_Button : MonoBehaviour
         if (Input.GetButtonDown("Fire1"))
         {
             Vector3 vPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            RaycastHit2D[] objects = Physics2D.RaycastAll(vPoint, Vector2.zero);
-            foreach (RaycastHit2D obj in objects)
+            RaycastHit2D[] hits = Physics2D.RaycastAll(vPoint, Vector2.zero);
+            foreach (RaycastHit2D hit in hits)
             {
-                if (obj.transform != null)
+                if (hit.transform != null)
                 {
-                    if (obj.collider.gameObject.tag == "Button")
+                    if (hit.collider.gameObject.tag == "Button")
                     {
                         bool _er = false;
-                        _er = obj.collider.gameObject.GetComponent<s_Button>().OnClick();
+                        _er = hit.collider.gameObject.GetComponent<s_Button>().OnClick();
                         if (_er)
                         {
                             return true;

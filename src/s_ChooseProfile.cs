@@ -118,13 +118,13 @@ public class s_ChooseProfile : MonoBehaviour
                 {
                     if (this.mPos.y >= this.rect.y + this.dY * i && this.mPos.y < this.rect.y + this.dY * (i + 1))
                     {
-                        int num = this.count - 1 - i;
-                        if (namesText[num].IsActive())
+                        int line = this.count - 1 - i;
+                        if (namesText[line].IsActive())
                         {
-                            HilightLine(num, this.rect.y + this.dY * (i + 0.5f));
+                            HilightLine(line, this.rect.y + this.dY * (i + 0.5f));
                             if (Input.GetButtonDown("Fire1"))
                             {
-                                if (this.chosenProfile == (this.minLine + num))
+                                if (this.chosenProfile == (this.minLine + line))
                                 {
                                     ChooseCurrent();
                                     // ChooseCurrent already calls Close when a profile is chosen.
@@ -132,7 +132,7 @@ public class s_ChooseProfile : MonoBehaviour
                                 }
                                 else
                                 {
-                                    this.chosenProfile = this.minLine + num;
+                                    this.chosenProfile = this.minLine + line;
                                 }
                                 UpdateButtons();
                             }
@@ -197,13 +197,13 @@ public class s_ChooseProfile : MonoBehaviour
         {
             namesText[i].gameObject.SetActive(false);
         }
-        int num = c;
-        if (names.Count < num)
+        int shownCount = c;
+        if (names.Count < shownCount)
         {
-            num = names.Count;
+            shownCount = names.Count;
         }
 
-        for (var i = 0; i < num; ++i)
+        for (var i = 0; i < shownCount; ++i)
         {
             namesText[i].text = names[ind + i];
             namesText[i].gameObject.SetActive(true);

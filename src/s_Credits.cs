@@ -50,8 +50,8 @@ public class s_Credits : MonoBehaviour {
 
 	void GenerateCredits() {
 		this.strCount = 0;
-		int roCount = s_Text.credits.Count;
-		for (int i = 0;i < roCount;i++) {
+		int blockCount = s_Text.credits.Count;
+		for (int i = 0;i < blockCount;i++) {
 			GameObject obj = Instantiate(this.pTitle) as GameObject;
 			obj.name = "title";
 			Transform tr = obj.transform;

@@ -19,12 +19,12 @@ public class s_Input_Credits : MonoBehaviour
         Vector2 v = Camera.main.ScreenToWorldPoint( Input.mousePosition );
 
         s_Cursor.instance.UpdatePosition( v );
-        RaycastHit2D[] hit;
-        hit = Physics2D.RaycastAll( v, Vector2.zero );
+        RaycastHit2D[] hits;
+        hits = Physics2D.RaycastAll( v, Vector2.zero );
 
-        foreach (RaycastHit2D h in hit)
+        foreach (RaycastHit2D hit in hits)
         {
-            Transform tr = h.transform;
+            Transform tr = hit.transform;
             if (tr != null)
             {
                 if (tr.CompareTag( "Button" ))

@@ -71,9 +71,9 @@ public class s_Loading : MonoBehaviour {
                     progress = 100;
                 Color txtColor = this.progressTxt.color;
                 // change alpha progress color: 55 < dColor < 205
-                float afa = this.progressAlpha * (55 + progress*1.5f) / 255f;
+                float alpha = this.progressAlpha * (55 + progress*1.5f) / 255f;
                 this.progressTxt.text = string.Format("{0}%",progress);
-                this.progressTxt.color = new Color(txtColor.r,txtColor.g,txtColor.b,afa);
+                this.progressTxt.color = new Color(txtColor.r,txtColor.g,txtColor.b,alpha);
                 this.progressTxt.ForceMeshUpdate();
                 break;
 			}

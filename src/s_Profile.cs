@@ -231,10 +231,10 @@ public class s_SaveData : MonoBehaviour {
         {
             if(!players[i].enabled)
             {
-                ProfileSave temp = new ProfileSave();
-                    temp.playername = iName;
-                    temp.enabled = true;
-                SaveProfileData(i, temp);
+                ProfileSave newProfile = new ProfileSave();
+                    newProfile.playername = iName;
+                    newProfile.enabled = true;
+                SaveProfileData(i, newProfile);
                 LoadAllProfiles();
                 MoveToFirstPlace(i);
                 s_Player.Load(0);

@@ -219,9 +219,9 @@ public class s_Audio : MonoBehaviour
 	
 	public void SetMusicLowPass(bool value)
 	{
-		int num = mus_lowPass.Length;
+		int count = mus_lowPass.Length;
 		
-		for (int i = 0; i < num; i ++)
+		for (int i = 0; i < count; i ++)
 		{
 			mus_lowPass[i].enabled = value;
 		}
