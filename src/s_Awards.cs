@@ -100,7 +100,7 @@ public class s_Awards : MonoBehaviour
 		s_Common.isNewAwardNow = 1;
 
 		// CREATE NEW PREFAB
-        GameObject newAward = Instantiate(prefab, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+        GameObject newAward = Instantiate(prefab, new Vector3(0f, 0f, 0f), Quaternion.identity);
         newAward.name = "NewAward";
 
 		// INIT NEW AWARD

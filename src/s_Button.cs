@@ -200,7 +200,7 @@ public class s_Button : MonoBehaviour
             float w = (float)widths[textData.template] / 88.888f;
             // Only x and y of the 3D collider are set here; the Vector2 is widened back to a
             // Vector3 with z set to 0.
-            bc.size = (Vector2)new Vector2(w, bc.size.y);
+            bc.size = new Vector2(w, bc.size.y);
         }
         Transform trCaption = tr.Find("caption");
         TMPro.TextContainer tc = trCaption.GetComponent<TMPro.TextContainer>();
@@ -588,9 +588,7 @@ public class s_Button : MonoBehaviour
                 {
                     if (hit.collider.gameObject.tag == "Button")
                     {
-                        bool _er = false;
-                        _er = hit.collider.gameObject.GetComponent<s_Button>().OnClick();
-                        if (_er)
+                        if (hit.collider.gameObject.GetComponent<s_Button>().OnClick())
                         {
                             return true;
                         }

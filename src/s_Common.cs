@@ -185,7 +185,7 @@ public class s_Common : MonoBehaviour {
     }
 
     public void ShowMessage(GameObject pMessage) {
-        GameObject pM = (GameObject)Instantiate(pMessage, new Vector3(0 ,0, 0), Quaternion.identity);
+        Instantiate(pMessage, new Vector3(0 ,0, 0), Quaternion.identity);
     }
 
     /// <summary>

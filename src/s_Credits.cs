@@ -52,7 +52,7 @@ public class s_Credits : MonoBehaviour {
 		this.strCount = 0;
 		int blockCount = s_Text.credits.Count;
 		for (int i = 0;i < blockCount;i++) {
-			GameObject obj = Instantiate(this.pTitle) as GameObject;
+			GameObject obj = Instantiate(this.pTitle);
 			obj.name = "title";
 			Transform tr = obj.transform;
 			tr.parent = this.sTr;
@@ -70,7 +70,7 @@ public class s_Credits : MonoBehaviour {
 			List<string> pNames = s_Text.credits[i].names;
 			int nCount = pNames.Count;
 			for (int n = 0;n < nCount;n++) {
-				GameObject objN = Instantiate(this.pName) as GameObject;
+				GameObject objN = Instantiate(this.pName);
 				objN.name = "name";
 				Transform trN = objN.transform;
 				trN.parent = this.sTr;

@@ -26,8 +26,7 @@ public class s_EnterName : MonoBehaviour {
         s_Text.AssignText(title,s_Text.EnterName_Title);
         inputFld.ActivateInputField();
 		inputFld.contentType = InputField.ContentType.Standard;
-		InputField tmpInputFld = inputFld;
-		tmpInputFld.onValidateInput += delegate(string text,int charIndex,char iChr) { return ValidateInput(text,charIndex,iChr); };
+		inputFld.onValidateInput += delegate(string text,int charIndex,char iChr) { return ValidateInput(text,charIndex,iChr); };
     }
 
 	public void Open() {

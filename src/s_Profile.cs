@@ -82,9 +82,7 @@ public class s_SaveData : MonoBehaviour {
 
 	public static string GetCrossPlatformAppDataPath()
     {
-		string temp = string.Empty;
-			temp = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + s_Const.appDataDir;
-        return temp;
+        return System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + s_Const.appDataDir;
     }
 
 	public static void LoadCommonData(){
