@@ -539,7 +539,7 @@ public class s_Button : MonoBehaviour
                 owner.name == "IGM" && s_Common.CheckMouseBlock(TCheckMouseBlock.Igm) && s_Common.isIgmNow == 2 ||
                 owner.name == "Popup" && s_Common.CheckMouseBlock(TCheckMouseBlock.Popup) && s_Common.isPopupNow == 2 ||
                 owner.name == "Map_GUI" && s_Common.CheckMouseBlock() ||
-                owner.name == "Options" && s_Common.CheckMouseBlock(TCheckMouseBlock.Options) && s_Common.isOptionsNow == 2 ||
+                owner.name == "Options" && s_Common.CheckMouseBlock(TCheckMouseBlock.Options) && s_Common.isOptionsNow == (int)TOptionsNow.On ||
                 owner.name == "Awards" && s_Common.CheckMouseBlock(TCheckMouseBlock.Awards) && s_Common.isAwardsNow == 2 ||
                 owner.name == "Help" && s_Common.CheckMouseBlock(TCheckMouseBlock.Help) && s_Common.isHelpNow == 2 ||
                 owner.name == "Credits" && s_Common.CheckMouseBlock(TCheckMouseBlock.Credits) && s_Common.isCreditsNow == 2 ||

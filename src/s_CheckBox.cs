@@ -92,7 +92,7 @@ public class s_CheckBox : MonoBehaviour
     /// </summary>
     public void LightUp()
     {
-        if ((lightSpr!=null) && s_Common.CheckMouseBlock(TCheckMouseBlock.Options) && s_Common.isOptionsNow==2)
+        if ((lightSpr!=null) && s_Common.CheckMouseBlock(TCheckMouseBlock.Options) && s_Common.isOptionsNow==(int)TOptionsNow.On)
         {
             if (!lightObj.activeSelf)
             {
