@@ -57,11 +57,11 @@ public class txt_DialogString {
 	public string	text = string.Empty;
 	public int		character;
 	public int		voice;
+	public float	speakSpeed = 1f;
+	public int		direction;
 	/// <summary>
 	/// Dialog text defaults larger, with 20 font size and 1.7 spacing, unlike the other classes.
 	/// </summary>
-	public float	speakSpeed = 1f;
-	public int		direction;
 	public float	fontSize = 20f;
 	public float	spacing = 1.7f;
 	public float	leading;

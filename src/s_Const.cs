@@ -1,9 +1,9 @@
 using UnityEngine;
 
+    /// <summary>
+    /// These gameplay values are shared and can be changed at runtime. Times are in seconds.
+    /// </summary>
     public class s_Const : MonoBehaviour {
-        /// <summary>
-        /// These gameplay values are shared and can be changed at runtime. Times are in seconds.
-        /// </summary>
         public static float platforms_fade_out_speed = 4.0f;
         public static float drop_cats_delay = 0.2f;
         public static string appDataDir = "/Dalvetra Entertainment/Example Studio/Claws and Feathers 3";
