@@ -99,7 +99,7 @@ public class s_Input_Map : MonoBehaviour
 					s_Map_Lev_button sLevButton = null;
 					// Picks the marker by distance from the hit point rather than by which
 					// collider was struck, so any hit surface can select the closest marker.
-					sLevButton = GetNearestPlatformByMousePos((Vector2)hit.point);
+					sLevButton = GetNearestLevelButtonByMousePos((Vector2)hit.point);
 					if (sLevButton != null && s_Tutorial.CheckForTutorialAction(TTutorialAction.LevelOver))
 					{
 						sLevButton.LightUp((Vector2)hit.point);
@@ -133,8 +133,8 @@ public class s_Input_Map : MonoBehaviour
 		}
 	}
 
-	// Get Nearest Platform By Mouse Pos
-	public s_Map_Lev_button GetNearestPlatformByMousePos(Vector2 v)
+	// Get Nearest Level Button By Mouse Pos
+	public s_Map_Lev_button GetNearestLevelButtonByMousePos(Vector2 v)
 	{
 		s_Map_Lev_button sLevButton = null;
 		int pSize = sLev.sLevObjs.Count;
