@@ -130,7 +130,7 @@ public class F : MonoBehaviour
 	public static Vector2 TryParseVector2(XmlNode iNode, Vector2 defVal)
 	{
 		try {
-			return new Vector2( (float) float.Parse(iNode.Attributes["X"].Value) , (float) float.Parse(iNode.Attributes["Y"].Value));
+			return new Vector2( float.Parse(iNode.Attributes["X"].Value) , float.Parse(iNode.Attributes["Y"].Value));
 		} catch {
 			return defVal;
 		}

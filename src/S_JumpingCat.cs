@@ -33,7 +33,7 @@ public class s_JumpingCat : MonoBehaviour {
 		sLevel = s_Level.instance;
 		sPrefabs = s_Prefabs.instance;
 
-		rend = (SpriteRenderer)GetComponent<SpriteRenderer>();
+		rend = GetComponent<SpriteRenderer>();
 
 		tr = transform;
 

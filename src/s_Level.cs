@@ -394,7 +394,7 @@ public class s_Level : MonoBehaviour
         List<TPoint> tmpPts = GetAvailableMapCoordsForCats();
 
         if (tmpPts.Count > 0)
-            result = (TPoint)tmpPts[Random.Range(0, tmpPts.Count)];
+            result = tmpPts[Random.Range(0, tmpPts.Count)];
 
         return result;
     }
@@ -408,7 +408,7 @@ public class s_Level : MonoBehaviour
         List<TPoint> tmpPts = GetAvailableMapCoords(forJumpingCat);
 
         if (tmpPts.Count > 0)
-            result = (TPoint)tmpPts[Random.Range(0, tmpPts.Count)];
+            result = tmpPts[Random.Range(0, tmpPts.Count)];
 
         return result;
     }
@@ -441,7 +441,7 @@ public class s_Level : MonoBehaviour
         }
 
         if (emptyCordsByDir.Count > 0)
-            result = (int)emptyCordsByDir[Random.Range(0, emptyCordsByDir.Count)];
+            result = emptyCordsByDir[Random.Range(0, emptyCordsByDir.Count)];
 
         return result;
     }
@@ -727,8 +727,7 @@ public class s_Level : MonoBehaviour
 
     public int GetWallIndex(int loc, int iX, int iY, bool iBounded)
     {
-        int result = 23;
-        return result;
+        return 23;
     }
 
     /// <summary>

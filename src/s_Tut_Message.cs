@@ -3,10 +3,6 @@ using UnityEngine;
 
 public class s_Tut_Message : MonoBehaviour
 {
-    public s_Tut_Message() {
-        
-    }
-
     /// <summary>
     /// The text panel is shifted once, on Awake, by the offset of the parent tutorial object's text
     /// data.
