@@ -656,7 +656,7 @@ public class s_Object : MonoBehaviour
 						} else if (val == "color") {
 								// Bounded birds repaint into the bounded block of idle animators,
 								// which is offset by six.
-								AssignObject(s_Prefabs.instance.pObjectsIdleAnimators[iGroupColor-1+6].gameObject);
+								AssignObject(s_Prefabs.instance.pObjectsIdleAnimators[iGroupColor-1+NORMAL_BIRDS_KIND_COUNT].gameObject);
 								s_Player.Score(TScore.bird_paint_drop);
 						} else {
 								// Any other hit on a bounded bird removes the binding by swapping
