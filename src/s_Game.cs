@@ -239,16 +239,16 @@ public class s_Game : MonoBehaviour {
 		
 		
 		// birdsGenerationCount is a plain count of eggs per turn, not a percentage.
-		int b_probability = level.sLevOpt.birdsGenerationCount;
-		int t_i = availableMapCoords.Count;
-        if (t_i > 0)
+		int spawnCount = level.sLevOpt.birdsGenerationCount;
+		int freeCells = availableMapCoords.Count;
+        if (freeCells > 0)
         {
-            if (t_i > b_probability)
+            if (freeCells > spawnCount)
             {
-                t_i = b_probability;
+                freeCells = spawnCount;
             }
 
-            for (int i = 0; i < t_i; i++)
+            for (int i = 0; i < freeCells; i++)
             {
                 int randBirdKind = level.GetRandomBirdKind();
 
@@ -276,29 +276,29 @@ public class s_Game : MonoBehaviour {
 		probability = level.sLevOpt.boundedBird.probability;
 		max_at_one_time = level.sLevOpt.boundedBird.maxAtOneTime;
 		max_at_all = level.sLevOpt.boundedBird.maxAtLevel;
-		t_i = availableMapCoords.Count;
+		freeCells = availableMapCoords.Count;
 		
-		if (t_i>=1 && max_at_one_time>0){
+		if (freeCells>=1 && max_at_one_time>0){
 			int boundedBirdsExisting = level.GetBoundedBirdsCount(true);
 			
 			if (boundedBirdsExisting < max_at_all){
-				b_probability = 0;
+				spawnCount = 0;
 				// Each of maxAtOneTime tries succeeds with probability percent. Example: 3 tries
 				// at 50 give 0 to 3 spawns, then the result is capped by what maxAtLevel still
 				// allows and by the number of free cells.
 				for (int i = 0; i < max_at_one_time; i++) {
 					if(F.GetRandomProbability(probability, 100)){
-						b_probability++;
+						spawnCount++;
 					}
 				}
-				if (b_probability>(max_at_all - boundedBirdsExisting)){ 
-					b_probability = (max_at_all - boundedBirdsExisting);
+				if (spawnCount>(max_at_all - boundedBirdsExisting)){ 
+					spawnCount = (max_at_all - boundedBirdsExisting);
 				}
 				
-				if (t_i < b_probability){
-					b_probability = t_i;
+				if (freeCells < spawnCount){
+					spawnCount = freeCells;
 				}
-				for (int i = 0; i < b_probability; i++) {
+				for (int i = 0; i < spawnCount; i++) {
 					int randBirdKind = level.GetRandomBirdKind();
 					
 					s_Object sObj = level.Map[availableMapCoords[i].X, availableMapCoords[i].Y].sObj;
@@ -330,26 +330,26 @@ public class s_Game : MonoBehaviour {
 		probability = level.sLevOpt.crows.probability;
 		max_at_one_time = level.sLevOpt.crows.maxAtOneTime;
 		max_at_all = level.sLevOpt.crows.maxAtLevel;
-		t_i = availableMapCoords.Count;
+		freeCells = availableMapCoords.Count;
 		
-		if (t_i>=1 && max_at_one_time>0){
+		if (freeCells>=1 && max_at_one_time>0){
 			int crowsExisting = level.GetCrowsCount(true);
 			
 			if (crowsExisting < max_at_all){
-				b_probability = 0;
+				spawnCount = 0;
 				for (int i = 0; i < max_at_one_time; i++) {
 					if(F.GetRandomProbability(probability, 100)){
-						b_probability++;
+						spawnCount++;
 					}
 				}
-				if (b_probability>(max_at_all - crowsExisting)){ 
-					b_probability = (max_at_all - crowsExisting);
+				if (spawnCount>(max_at_all - crowsExisting)){ 
+					spawnCount = (max_at_all - crowsExisting);
 				}
 				
-				if (t_i < b_probability){
-					b_probability = t_i;
+				if (freeCells < spawnCount){
+					spawnCount = freeCells;
 				}
-				for (int i = 0; i < b_probability; i++) {
+				for (int i = 0; i < spawnCount; i++) {
 					
 					s_Object sObj = level.Map[availableMapCoords[i].X, availableMapCoords[i].Y].sObj;
 					// Index 6 is the crow slot of the bird prefab list, after the kinds numbered 1
@@ -376,26 +376,26 @@ public class s_Game : MonoBehaviour {
 		probability = level.sLevOpt.walls_1.probability;
 		max_at_one_time = level.sLevOpt.walls_1.maxAtOneTime;
 		max_at_all = level.sLevOpt.walls_1.maxAtLevel;
-		t_i = availableMapCoords.Count;
+		freeCells = availableMapCoords.Count;
 		
-		if (t_i>=1 && max_at_one_time>0){
+		if (freeCells>=1 && max_at_one_time>0){
 			int wallsExisting = level.GetWallsCount(1, true);
 			
 			if (wallsExisting < max_at_all){
-				b_probability = 0;
+				spawnCount = 0;
 				for (int i = 0; i < max_at_one_time; i++) {
 					if(F.GetRandomProbability(probability, 100)){
-						b_probability++;
+						spawnCount++;
 					}
 				}
-				if (b_probability>(max_at_all-wallsExisting)){ 
-					b_probability = (max_at_all-wallsExisting);
+				if (spawnCount>(max_at_all-wallsExisting)){ 
+					spawnCount = (max_at_all-wallsExisting);
 				}
 				
-				if (t_i < b_probability){
-					b_probability = t_i;
+				if (freeCells < spawnCount){
+					spawnCount = freeCells;
 				}
-				for (int i = 0; i < b_probability; i++) {
+				for (int i = 0; i < spawnCount; i++) {
 					// Cells with wallProhibition are skipped without using up a try. Such a cell
 					// stays unmarked and can still be picked for type 2 walls.
 					if (!level.Map[availableMapCoords[i].X, availableMapCoords[i].Y].wallProhibition){
@@ -426,26 +426,26 @@ public class s_Game : MonoBehaviour {
 		probability = level.sLevOpt.walls_2.probability;
 		max_at_one_time = level.sLevOpt.walls_2.maxAtOneTime;
 		max_at_all = level.sLevOpt.walls_2.maxAtLevel;
-		t_i = availableMapCoords.Count;
+		freeCells = availableMapCoords.Count;
 		
-		if (t_i>=1 && max_at_one_time>0){
+		if (freeCells>=1 && max_at_one_time>0){
 			int wallsExisting = level.GetWallsCount(2, true);
 			
 			if (wallsExisting < max_at_all){
-				b_probability = 0;
+				spawnCount = 0;
 				for (int i = 0; i < max_at_one_time; i++) {
 					if(F.GetRandomProbability(probability, 100)){
-						b_probability++;
+						spawnCount++;
 					}
 				}
-				if (b_probability>(max_at_all-wallsExisting)){ 
-					b_probability = (max_at_all-wallsExisting);
+				if (spawnCount>(max_at_all-wallsExisting)){ 
+					spawnCount = (max_at_all-wallsExisting);
 				}
 				
-				if (t_i < b_probability){
-					b_probability = t_i;
+				if (freeCells < spawnCount){
+					spawnCount = freeCells;
 				}
-				for (int i = 0; i < b_probability; i++) {
+				for (int i = 0; i < spawnCount; i++) {
 					if (!level.Map[availableMapCoords[i].X, availableMapCoords[i].Y].wallProhibition){
 						s_Object sObj = level.Map[availableMapCoords[i].X, availableMapCoords[i].Y].sObj;
 						sObj.AssignObject(level.sLevOpt.pWallPrefabs[1]);//wall 2
@@ -520,7 +520,7 @@ public class s_Game : MonoBehaviour {
 			levOpt.levelCats[i] = catProps;
 		}
 		
-		int dropedCats = 0;
+		int queuedCats = 0;
 		
 		//Other cats (from generating chance) except placeable
 		currentCatsCount = level.GetCatsCountAll();
@@ -574,49 +574,49 @@ public class s_Game : MonoBehaviour {
 						}
 					}
 				}else{
-					// dropedCats counts queued drops so that later rules see the cats already
+					// queuedCats counts queued drops so that later rules see the cats already
 					// queued this turn; Less_then and the quest rule queue count copies.
-					if (catProps.cond_name==TCatCondition.Less_then && currentCatsCount+dropedCats<catProps.cond_value){
+					if (catProps.cond_name==TCatCondition.Less_then && currentCatsCount+queuedCats<catProps.cond_value){
 						for (int t_j = 0; t_j < catProps.count; t_j++) {
-							dropedCats++;
+							queuedCats++;
 							drop_cats.Add(i);
 						}
 					}
 					
-					if (catProps.cond_name==TCatCondition.DEPRECATED_Quest_objects_less_then && currentKeysCount+dropedCats<questObjectsCount && currentKeysCount+dropedCats<catProps.cond_value){
+					if (catProps.cond_name==TCatCondition.DEPRECATED_Quest_objects_less_then && currentKeysCount+queuedCats<questObjectsCount && currentKeysCount+queuedCats<catProps.cond_value){
 						for (int t_j = 0; t_j < catProps.count; t_j++) {
-							dropedCats++;
+							queuedCats++;
 							drop_cats.Add(i);
 						}
 					}
 					
 					if (catProps.cond_name == TCatCondition.Wall_and_bombs_less_then && (level.GetWallsCount(3, true) >= 1 && level.GetBonusesCount(1, true) <= 0)){
-						dropedCats++;
+						queuedCats++;
 						drop_cats.Add(i);
 					}
 					
 					if (catProps.cond_name == TCatCondition.Bombs_less_then && (level.GetBonusesCount(1, true) <= catProps.cond_value)){
-						dropedCats++;
+						queuedCats++;
 						drop_cats.Add(i);
 					}
 					
 					if (catProps.cond_name == TCatCondition.Fireworks_less_then && (level.GetBonusesCount(2, true) <= catProps.cond_value)){
-						dropedCats++;
+						queuedCats++;
 						drop_cats.Add(i);
 					}
 					
 					if (catProps.cond_name == TCatCondition.Chainlightnings_less_then && (level.GetBonusesCount(3, true) <= catProps.cond_value)){
-						dropedCats++;
+						queuedCats++;
 						drop_cats.Add(i);
 					}
 					
 					if (catProps.cond_name == TCatCondition.Paints_less_then && (level.GetBonusesCount(4, true) <= catProps.cond_value)){
-						dropedCats++;
+						queuedCats++;
 						drop_cats.Add(i);
 					}
 					
 					if (catProps.cond_name == TCatCondition.Hamburgers_less_then && (level.GetBonusesCount(5, true) <= catProps.cond_value)){
-						dropedCats++;
+						queuedCats++;
 						drop_cats.Add(i);
 					}
 				}
@@ -625,7 +625,7 @@ public class s_Game : MonoBehaviour {
 		}
 		
 		
-		if (dropedCats>=1){
+		if (queuedCats>=1){
 			currentCatsCount = level.GetCatsCountAll();
 			List<TPoint> availableMapCoords = new List<TPoint>();
 			availableMapCoords = level.GetAvailableMapCoordsForCats();
@@ -633,9 +633,9 @@ public class s_Game : MonoBehaviour {
 			
 			// Queued cats drop only when there are enough cat cells for all of them; otherwise
 			// none drop this turn. Each queued cat then drops only with its random percent chance.
-			if (dropedCats<=availableMapCoords.Count){
+			if (queuedCats<=availableMapCoords.Count){
 				
-				for (int i = 0; i < dropedCats; i++) {
+				for (int i = 0; i < queuedCats; i++) {
 					TLevelCat catProps = new TLevelCat();
 					catProps = levOpt.levelCats[drop_cats[i]];
 					

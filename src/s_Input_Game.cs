@@ -221,7 +221,7 @@ public class s_Input_Game : MonoBehaviour
 						int prefIndex = s_Editor.objIndex;
 						int pl_index = sPlat.sObj.index;
 						// Read before AssignObject, so it holds the previous type.
-						int obj_index = sPlat.sObj.objType;
+						int oldObjType = sPlat.sObj.objType;
 
 						if (prefIndex == pl_index && sPlat.objObj.activeSelf == true)
 						{
@@ -231,7 +231,7 @@ public class s_Input_Game : MonoBehaviour
 
                             // Type 14 uses the box ground and crater light. Removing or replacing
                             // it restores a random ground sprite and the normal light.
-                            if (obj_index == 14)
+                            if (oldObjType == 14)
                             {
                                 int spritesCount = sLev.pGroundSprites.Length;
                                 // The integer Random.Range excludes its maximum, so the index
@@ -263,7 +263,7 @@ public class s_Input_Game : MonoBehaviour
                                 sPlat.sprRend.sprite = sLev.pGroundForBox;
                                 sPlat.pLight = s_Editor.plCraterLightObj;
                             }
-                            else if (obj_index == 14)
+                            else if (oldObjType == 14)
                             {
                                 int spritesCount = sLev.pGroundSprites.Length;
                                 sPlat.sprRend.sprite = sLev.pGroundSprites[Random.Range(0, spritesCount)];

@@ -160,13 +160,13 @@ public class s_MovingObject : MonoBehaviour {
 		if (additionalSprites != null) {
 			Destroy(additionalSprites);
 		}
-		asSpr = null;
-		asSo = null;
+		additionalSprRends = null;
+		additionalSprOrders = null;
 	}
 
 	public GameObject additionalSprites;
-	private SpriteRenderer[] asSpr;
-	private int[] asSo;
+	private SpriteRenderer[] additionalSprRends;
+	private int[] additionalSprOrders;
 
 	private void AssignAdditionalSpritesFromObject(s_Object iObj) {
 		ClearAdditionalSprites();
@@ -175,22 +175,22 @@ public class s_MovingObject : MonoBehaviour {
 			additionalSprites.name = iObj.additionalSprites.name;
 			additionalSprites.transform.parent = transform;
 			additionalSprites.transform.localPosition = iObj.additionalSprites.transform.localPosition;
-			asSpr = additionalSprites.GetComponentsInChildren<SpriteRenderer>();
-			asSo = new int[asSpr.Length];
-			for (int i = 0; i < asSpr.Length; i++) {
-				asSo[i] = asSpr[i].sortingOrder;
+			additionalSprRends = additionalSprites.GetComponentsInChildren<SpriteRenderer>();
+			additionalSprOrders = new int[additionalSprRends.Length];
+			for (int i = 0; i < additionalSprRends.Length; i++) {
+				additionalSprOrders[i] = additionalSprRends[i].sortingOrder;
 				// Each extra sprite keeps its own prefab order as an offset above this piece, so
 				// its layering survives later sorting changes.
-				asSpr[i].sortingOrder = rend.sortingOrder + asSo[i];
+				additionalSprRends[i].sortingOrder = rend.sortingOrder + additionalSprOrders[i];
 			}
 		}
 	}
 
 	private void UpdateAdditionalSpritesSortingOrder() {
-		if (asSpr != null && asSo != null) {
-			int count = asSpr.Length;
+		if (additionalSprRends != null && additionalSprOrders != null) {
+			int count = additionalSprRends.Length;
 			for (int i = 0; i < count; i++) {
-				asSpr[i].sortingOrder = rend.sortingOrder + asSo[i];
+				additionalSprRends[i].sortingOrder = rend.sortingOrder + additionalSprOrders[i];
 			}
 		}
 	}
