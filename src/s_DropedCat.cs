@@ -68,9 +68,6 @@ public class s_DropedCat : MonoBehaviour {
 		
             delay = iDelay;
 		
-            // With no free cell, the cat goes back to the level queue as a single, not-yet-dropped
-            // entry and this instance is destroyed. It joins the end of the queue, so the indices
-            // GenerateNewCats writes its entries back by stay valid.
             sLevel.Map[pX, pY].newcat = gameObject;
             
             sLevel.Map[pX, pY].sObj.info = info;
@@ -78,6 +75,9 @@ public class s_DropedCat : MonoBehaviour {
             gameObject.SetActive(true);
         }
         else {
+            // With no free cell, the cat goes back to the level queue as a single, not-yet-dropped
+            // entry and this instance is destroyed. It joins the end of the queue, so the indices
+            // GenerateNewCats writes its entries back by stay valid.
             TLevelCat tc = new TLevelCat();
             tc = lc;
             tc.count = 1;

@@ -76,7 +76,7 @@ public class s_Level : MonoBehaviour
         }
 
         // One empty cell is added on each side, so neighbour lookups from any playable cell stay
-        // inside the array. A level of 5 lines with at most 7 tiles each gives a 9 by 9 map.
+        // inside the array. A level of 5 lines with at most 7 tiles each gives a 9 by 7 map.
         height += 2;
         width += 2;
 

@@ -127,7 +127,7 @@ public class s_MovingObject : MonoBehaviour {
 		platformAnim.Stop();
 		platformAnim.Play("move_object_fx_1");
 		// Pitch is 1 at animator speed 7 and rises 0.05 per unit, so the cap of 10 gives at most
-		// 1.15 and the slowest speed, 3, gives 0.8.
+		// 1.15 and the slowest speed, 4 (a two-cell path), gives 0.85.
 		float s = 1f + (anim.speed - 7f) / 20f;
 		s_Audio.instance.ChangePitch(s_Audio.instance.sfx.sfx_object_move, s);
 		if (objType == 1 || objType == 6) {
