@@ -179,7 +179,7 @@ public class s_Input_Game : MonoBehaviour
 	/// </summary>
 	public Transform EditorGetNearestPlatformByMousePos(Vector2 v)
 	{
-		Transform sPlat = null;
+		Transform plTr = null;
 		float minDist = 777f;
 		Transform[] trs = GetComponentsInChildren<Transform>();
 
@@ -193,12 +193,12 @@ public class s_Input_Game : MonoBehaviour
 					minDist = d;
 					if (minDist < nearestMinValue)
 					{
-						sPlat = tr;
+						plTr = tr;
 					}
 				}
 			}
 		}
-		return sPlat;
+		return plTr;
 	}
 
 	/// <summary>

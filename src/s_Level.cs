@@ -900,11 +900,11 @@ public class s_Level : MonoBehaviour
         int pattern = sLevOpt.missionKind;
         // missionKind is used directly as the index into pFigure_Animator.
         GameObject go = Instantiate(s_Prefabs.instance.pFigure_Animator[pattern].parts[0].match, tr.position, Quaternion.identity) as GameObject;
-        s_Figure sMan = go.GetComponent<s_Figure>();
-        if (sMan != null)
+        s_Figure sFigure = go.GetComponent<s_Figure>();
+        if (sFigure != null)
         {
-            go.transform.position = tr.position + sMan.offSet;
-            sMan.StartMatchAnimation(platform.sObj);
+            go.transform.position = tr.position + sFigure.offSet;
+            sFigure.StartMatchAnimation(platform.sObj);
         }
     }
 
