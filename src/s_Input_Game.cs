@@ -112,7 +112,7 @@ public class s_Input_Game : MonoBehaviour
 				{
 					if (s_Options.instance != null && s_Options.instance.gameObject.activeSelf == true)
 					{
-						if (s_Common.CheckMouseBlock( TCheckMouseBlock.Options ) && s_Common.isOptionsNow == 2)
+						if (s_Common.CheckMouseBlock( TCheckMouseBlock.Options ) && s_Common.isOptionsNow == (int)TOptionsNow.On)
 						{
 							s_Options.instance.Close();
 						}
