@@ -186,7 +186,7 @@ public class s_Bonus3_lightning : MonoBehaviour {
 
 				if (index<count) {
 					s_Prefabs spref = s_Prefabs.instance;
-					GameObject go = Instantiate(spref.pBonuses_Animators[2].explosion[1],tr.position, Quaternion.identity) as GameObject;
+					GameObject go = Instantiate(spref.pBonuses_Animators[2].explosion[1],tr.position, Quaternion.identity);
 					go.transform.parent = tr.parent;
 					
 					s_Bonus3_lightning attr = go.GetComponent<s_Bonus3_lightning>();

@@ -50,7 +50,7 @@ public class s_Bonus_explosion : MonoBehaviour {
 				if (groupColor==0) {
 					tgroupColor = sLevel.GetRandomBirdKind();
 				}
-				GameObject go = Instantiate(spref.pBonuses_Animators[kind-1].explosion[tgroupColor],sLevel.Map[pX,pY].transform.position, Quaternion.identity) as GameObject;
+				GameObject go = Instantiate(spref.pBonuses_Animators[kind-1].explosion[tgroupColor],sLevel.Map[pX,pY].transform.position, Quaternion.identity);
 				go.transform.parent = transform.parent;
 
 				s_Bonus2_rocket attrRocket = go.GetComponent<s_Bonus2_rocket>();
@@ -63,7 +63,7 @@ public class s_Bonus_explosion : MonoBehaviour {
 			animLoc.Play("shake_3");
 
 			s_Prefabs spref = s_Prefabs.instance;
-			GameObject go = Instantiate(spref.pBonuses_Animators[kind-1].explosion[1],sLevel.Map[pX,pY].tr.position, Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(spref.pBonuses_Animators[kind-1].explosion[1],sLevel.Map[pX,pY].tr.position, Quaternion.identity);
 			go.transform.parent = transform.parent;
 			s_Bonus3_lightning attr = go.GetComponent<s_Bonus3_lightning>();
 
@@ -99,7 +99,7 @@ public class s_Bonus_explosion : MonoBehaviour {
 				s_Prefabs spref = s_Prefabs.instance;
 				// Paint prefabs start at index 6, so colour 1 uses explosion[6] and colour 2 uses
 				// explosion[7].
-				GameObject go = Instantiate(spref.pBonuses_Animators[kind-1].explosion[6+newColor-1],sLevel.Map[pX,pY].transform.position, Quaternion.identity) as GameObject;
+				GameObject go = Instantiate(spref.pBonuses_Animators[kind-1].explosion[6+newColor-1],sLevel.Map[pX,pY].transform.position, Quaternion.identity);
 				go.transform.parent = transform.parent;
 				s_Bonus4_drop attr = go.GetComponent<s_Bonus4_drop>();
 				attr.StartDrop(F.Point(pX,pY),list[i],newColor);

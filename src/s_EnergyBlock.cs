@@ -67,7 +67,7 @@ public class s_EnergyBlock : MonoBehaviour {
 			
 			Destroy(sPl_orig.objLight);
 			sPl_orig.objLight = Instantiate(sPl_orig.pReactorClosedLightedObj, transform.position, 
-									Quaternion.identity) as GameObject;
+									Quaternion.identity);
 			
 			sPl_orig.objLight.transform.parent = sPl_orig.tr;
 			sPl_orig.objLight.name = "light";

@@ -132,7 +132,7 @@ public class s_Game : MonoBehaviour {
 			// Each slot is a copy of the first bird's move prefab and is only shown while
 			// something travels; the pool size is fixed, so at most movedObjectsSlotSize objects
 			// can be in flight at once.
-			movedObjects[i] = Instantiate(s_Prefabs.instance.pBirds_Animators[0].move[0].gameObject) as GameObject;
+			movedObjects[i] = Instantiate(s_Prefabs.instance.pBirds_Animators[0].move[0].gameObject);
 			
 			
 			if (s_Level.instance == null){
@@ -193,7 +193,7 @@ public class s_Game : MonoBehaviour {
 	/// as the most cats alive at once. lc.kind is 1-based.
 	/// </summary>
 	public void CreateCat(TLevelCat lc, float delay){
-		var newCat = Instantiate(s_Prefabs.instance.pCats_Animators[lc.kind-1].drop, transform.position, Quaternion.identity) as GameObject;
+		var newCat = Instantiate(s_Prefabs.instance.pCats_Animators[lc.kind-1].drop, transform.position, Quaternion.identity);
 		newCat.GetComponent<s_DropedCat>().CreateCat(lc, delay);
 		
 		int dropedCatsCount = dropedCats.Count;

@@ -899,7 +899,7 @@ public class s_Level : MonoBehaviour
 
         int pattern = sLevOpt.missionKind;
         // missionKind is used directly as the index into pFigure_Animator.
-        GameObject go = Instantiate(s_Prefabs.instance.pFigure_Animator[pattern].parts[0].match, tr.position, Quaternion.identity) as GameObject;
+        GameObject go = Instantiate(s_Prefabs.instance.pFigure_Animator[pattern].parts[0].match, tr.position, Quaternion.identity);
         s_Figure sFigure = go.GetComponent<s_Figure>();
         if (sFigure != null)
         {

@@ -30,7 +30,7 @@ public class s_LevelsList : MonoBehaviour
                 loadLevel = defaultLevel;
 
             Transform tr = pLevels[loadLevel].transform;
-            levObj = Instantiate(pLevels[loadLevel], tr.position, Quaternion.identity) as GameObject;
+            levObj = Instantiate(pLevels[loadLevel], tr.position, Quaternion.identity);
             levObj.name = "LevelObject";
             levObj.transform.parent = parentTr;
         }

@@ -147,7 +147,7 @@ public class s_MovingObject : MonoBehaviour {
 		ClearFx();
 		s_MovingObject sMovingObject = iObj.GetComponent<s_MovingObject>();
 		if (sMovingObject != null && sMovingObject.fx0 != null) {
-			fx0 = Instantiate(sMovingObject.fx0) as GameObject;
+			fx0 = Instantiate(sMovingObject.fx0);
 			fx0.name = sMovingObject.fx0.name;
 			fx0.transform.parent = transform;
 			fx0.transform.localPosition = sMovingObject.fx0.transform.localPosition;
@@ -171,7 +171,7 @@ public class s_MovingObject : MonoBehaviour {
 	private void AssignAdditionalSpritesFromObject(s_Object iObj) {
 		ClearAdditionalSprites();
 		if (iObj.additionalSprites != null) {
-			additionalSprites = Instantiate(iObj.additionalSprites) as GameObject;
+			additionalSprites = Instantiate(iObj.additionalSprites);
 			additionalSprites.name = iObj.additionalSprites.name;
 			additionalSprites.transform.parent = transform;
 			additionalSprites.transform.localPosition = iObj.additionalSprites.transform.localPosition;
@@ -295,7 +295,7 @@ public class s_MovingObject : MonoBehaviour {
 		// nestling effect takes over.
 		if (bObjObj.activeSelf && bObj.objType == 3) {
 			if (objType == 2) {
-				GameObject fxObj = Instantiate(sPrefabs.pNestling_Animators[kind-1].match, tr.position, Quaternion.identity) as GameObject;
+				GameObject fxObj = Instantiate(sPrefabs.pNestling_Animators[kind-1].match, tr.position, Quaternion.identity);
 				fxObj.transform.parent = sLevel.levObj.transform;
 				fxObj.GetComponent<s_Nestling>().StartMatchAnimation(bObj);
 				bObj.gameObject.SetActive(false);
@@ -303,28 +303,28 @@ public class s_MovingObject : MonoBehaviour {
 			}
 		} else if (sLevel.Map[b.X, b.Y].kind == 21) {
 			if (objType == 10) {
-				GameObject fxObj = Instantiate(sPrefabs.pEnergyBlock_Animator.match, tr.position, Quaternion.identity) as GameObject;
+				GameObject fxObj = Instantiate(sPrefabs.pEnergyBlock_Animator.match, tr.position, Quaternion.identity);
 				fxObj.transform.parent = sLevel.Map[b.X, b.Y].tr;
 				fxObj.GetComponent<s_EnergyBlock>().StartMatchAnimation();
 				gameObject.SetActive(false);
 			}
 		} else if (sLevel.Map[b.X, b.Y].kind == 31) {
 			if (objType == 11) {
-				GameObject fxObj = Instantiate(sPrefabs.pSeaNestling_Animator.match, tr.position, Quaternion.identity) as GameObject;
+				GameObject fxObj = Instantiate(sPrefabs.pSeaNestling_Animator.match, tr.position, Quaternion.identity);
 				fxObj.transform.parent = sLevel.levObj.transform;
 				fxObj.GetComponent<s_SeaNestling>().StartMatchAnimation(sLevel.Map[b.X, b.Y]);
 				gameObject.SetActive(false);
 			}
 		} else if (bObjObj.activeSelf && bObj.objType == 12) {
 			if (objType == 13) {
-				GameObject fxObj = Instantiate(sPrefabs.pExtinguisher_Animator.match, tr.position, Quaternion.identity) as GameObject;
+				GameObject fxObj = Instantiate(sPrefabs.pExtinguisher_Animator.match, tr.position, Quaternion.identity);
 				fxObj.transform.parent = sLevel.levObj.transform;
 				fxObj.GetComponent<s_Extinguisher>().StartMatchAnimation(bObj);
 				gameObject.SetActive(false);
 			}
 		} else if (bObjObj.activeSelf && bObj.objType == 14) {
 			if (objType == 15) {
-				GameObject fxObj = Instantiate(sPrefabs.pShovel_Animator.match, tr.position, Quaternion.identity) as GameObject;
+				GameObject fxObj = Instantiate(sPrefabs.pShovel_Animator.match, tr.position, Quaternion.identity);
 				fxObj.transform.parent = sLevel.levObj.transform;
 				fxObj.GetComponent<s_Box>().StartMatchAnimation(bObj);
 				bObj.gameObject.SetActive(false);

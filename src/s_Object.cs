@@ -221,7 +221,7 @@ public class s_Object : MonoBehaviour
 				sprRend.color = new Color(1f,1f,1f,1f);
 				if (iObj.fx0 != null)
 				{
-					fx0 = GameObject.Instantiate(iObj.fx0) as GameObject;		
+					fx0 = GameObject.Instantiate(iObj.fx0);		
 					fx0.name = iObj.fx0.name;
 					fx0.transform.parent = this.transform;
 					fx0.transform.localPosition = iObj.fx0.transform.localPosition;
@@ -238,7 +238,7 @@ public class s_Object : MonoBehaviour
 				ClearBubble();
 				if (iObj.bubble != null)
 				{
-					bubble = GameObject.Instantiate(iObj.bubble) as GameObject;		
+					bubble = GameObject.Instantiate(iObj.bubble);		
 					bubble.name = iObj.bubble.name;
 					bubble.transform.parent = this.transform;
 					bubble.transform.localPosition = iObj.bubble.transform.localPosition;
@@ -251,7 +251,7 @@ public class s_Object : MonoBehaviour
 				ClearAdditionalSprites();
 				if (iObj.additionalSprites != null)
 				{
-					additionalSprites = GameObject.Instantiate(iObj.additionalSprites) as GameObject;		
+					additionalSprites = GameObject.Instantiate(iObj.additionalSprites);		
 					additionalSprites.name = iObj.additionalSprites.name;
 					additionalSprites.transform.parent = this.transform;
 					additionalSprites.transform.localPosition = iObj.additionalSprites.transform.localPosition;
@@ -267,7 +267,7 @@ public class s_Object : MonoBehaviour
 				ClearAdditionalFxs();
 				if (iObj.additionalFxs != null)
 				{
-					additionalFxs = GameObject.Instantiate(iObj.additionalFxs) as GameObject;		
+					additionalFxs = GameObject.Instantiate(iObj.additionalFxs);		
 					additionalFxs.name = iObj.additionalFxs.name;
 					additionalFxs.transform.parent = this.transform;
 					additionalFxs.transform.localPosition = iObj.additionalFxs.transform.localPosition;
@@ -620,7 +620,7 @@ public class s_Object : MonoBehaviour
 									// Friend birds use fly prefab slot 6, the slot after the six
 									// normal colours. This overwrites kind.
 									if (objType == O_BIRD_FRIEND) kind = 7;
-									GameObject fly = GameObject.Instantiate(s_Prefabs.instance.pBirds_Animators[kind-1].fly) as GameObject;
+									GameObject fly = GameObject.Instantiate(s_Prefabs.instance.pBirds_Animators[kind-1].fly);
 									fly.GetComponent<s_FlyingBird>().StartFlying(pX, pY);
 									s_Player.Score(TScore.bird_match);
 								}
@@ -632,7 +632,7 @@ public class s_Object : MonoBehaviour
 									if (objType == O_BIRD_FRIEND) s_Player.award_CrownsKilled++;
 									s_Player.award_BirdsWereBurned++;
 									s_Awards.CheckForNewAwards();
-									GameObject burned = Instantiate(s_Prefabs.instance.pBirds_Burn, this.transform.position, Quaternion.identity) as GameObject;							
+									GameObject burned = Instantiate(s_Prefabs.instance.pBirds_Burn, this.transform.position, Quaternion.identity);							
 									burned.transform.parent = this.tr.parent;
 									burned.GetComponent<SpriteRenderer>().sortingOrder = sprRend.sortingOrder+1;
 									burned.SetActive(true);		
@@ -644,7 +644,7 @@ public class s_Object : MonoBehaviour
 							{
 								// Shocked explosion prefabs are per colour, starting at slot 2 of
 								// the chain lightning explosions.
-								GameObject animObj = Instantiate(s_Prefabs.instance.pBonuses_Animators[kind_chainlightning-1].explosion[2+kind-1], this.transform.position, Quaternion.identity) as GameObject;
+								GameObject animObj = Instantiate(s_Prefabs.instance.pBonuses_Animators[kind_chainlightning-1].explosion[2+kind-1], this.transform.position, Quaternion.identity);
 								animObj.transform.parent = this.tr.parent;
 								animObj.SetActive(true);
 								this.gameObject.SetActive(false);
@@ -666,7 +666,7 @@ public class s_Object : MonoBehaviour
 									s_Player.award_BirdsUnbounded++;
 									s_Awards.CheckForNewAwards();
 									if (objType != O_BIRD_FRIEND) AssignObject(s_Prefabs.instance.pObjectsIdleAnimators[kind-1].gameObject); else AssignObject(s_Prefabs.instance.pObjectsIdleAnimators[21].gameObject);
-									GameObject sparkle = Instantiate(s_Prefabs.instance.pBirds_Unbound, this.transform.position, Quaternion.identity) as GameObject;							
+									GameObject sparkle = Instantiate(s_Prefabs.instance.pBirds_Unbound, this.transform.position, Quaternion.identity);							
 									sparkle.transform.parent = this.tr.parent;
 									sparkle.SetActive(true);	
 									sparkle.GetComponent<Animator>().enabled = true;
@@ -681,11 +681,11 @@ public class s_Object : MonoBehaviour
 							GameObject animObj;
 							// Bombs, fireworks and chain lightning have one explosion; paint
 							// lightning has one explosion per colour.
-							if ((kind>=1) && (kind<=3)) animObj = Instantiate(s_Prefabs.instance.pBonuses_Animators[kind-1].explosion[0], this.transform.position, Quaternion.identity) as GameObject;
+							if ((kind>=1) && (kind<=3)) animObj = Instantiate(s_Prefabs.instance.pBonuses_Animators[kind-1].explosion[0], this.transform.position, Quaternion.identity);
 							else
 							{
 								if (iGroupColor == 0) iGroupColor = s_Level.instance.GetRandomBirdKind();
-								animObj = Instantiate(s_Prefabs.instance.pBonuses_Animators[kind-1].explosion[iGroupColor-1], this.transform.position, Quaternion.identity) as GameObject;
+								animObj = Instantiate(s_Prefabs.instance.pBonuses_Animators[kind-1].explosion[iGroupColor-1], this.transform.position, Quaternion.identity);
 							}
 							switch (kind)
 							{
@@ -709,7 +709,7 @@ public class s_Object : MonoBehaviour
 						{
 							s_Player.award_WallsDestroyed++;
 							s_Awards.CheckForNewAwards();
-							GameObject animObj = Instantiate(wallInfo.pWallExplosion[0], this.transform.position, Quaternion.identity) as GameObject;
+							GameObject animObj = Instantiate(wallInfo.pWallExplosion[0], this.transform.position, Quaternion.identity);
 							animObj.transform.parent = this.tr.parent;
 							animObj.SetActive(true);
 							this.gameObject.SetActive(false);
@@ -720,7 +720,7 @@ public class s_Object : MonoBehaviour
 							// A bounded wall takes two hits. The first strips the binding and
 							// keeps the wall in place.
 							bounded = false;
-							GameObject animObj = Instantiate(wallInfo.pWallExplosion[1], this.transform.position, Quaternion.identity) as GameObject;
+							GameObject animObj = Instantiate(wallInfo.pWallExplosion[1], this.transform.position, Quaternion.identity);
 							animObj.GetComponent<SpriteRenderer>().sprite = this.GetComponent<SpriteRenderer>().sprite;
 							animObj.GetComponent<Renderer>().sortingOrder = this.GetComponent<Renderer>().sortingOrder+1;
 							animObj.transform.parent = this.tr.parent;
@@ -751,7 +751,7 @@ public class s_Object : MonoBehaviour
 	    		case kind_05seller : s_Player.Score(TScore.cat_5);break;
 	    	}
 	    	
-	    	GameObject match = Instantiate(s_Prefabs.instance.pCats_Animators[kind-1].match, this.transform.position, Quaternion.identity) as GameObject;
+	    	GameObject match = Instantiate(s_Prefabs.instance.pCats_Animators[kind-1].match, this.transform.position, Quaternion.identity);
     		match.GetComponent<Renderer>().sortingOrder = sprRend.sortingOrder+2;
 
 				match.GetComponent<s_MatchCat>().StartAnimation(birds);
@@ -829,7 +829,7 @@ public class s_Object : MonoBehaviour
 							// animation, which later calls GrowUpFinished through its pX and pY. A
 							// bounded one grows in place through animStage 20.
 							growing = true;
-							GameObject animObj = Instantiate(spr.pBirds_Animators[kind-1].growup, this.transform.position, Quaternion.identity) as GameObject;
+							GameObject animObj = Instantiate(spr.pBirds_Animators[kind-1].growup, this.transform.position, Quaternion.identity);
 							animObj.transform.parent = slv.levObj.transform;
 							animObj.SetActive(true);
 							animObj.GetComponent<SpriteRenderer>().sortingOrder = sprRend.sortingOrder+1;
@@ -854,7 +854,7 @@ public class s_Object : MonoBehaviour
 						// Friend birds stay active while their grow animation plays on top of
 						// them.
 						growing = true;
-						GameObject animObj = Instantiate(spr.pBirds_Animators[kind_friend].growup, this.transform.position, Quaternion.identity) as GameObject;
+						GameObject animObj = Instantiate(spr.pBirds_Animators[kind_friend].growup, this.transform.position, Quaternion.identity);
 						animObj.transform.parent = slv.levObj.transform;
 						animObj.SetActive(true);
 						animObj.GetComponent<Renderer>().sortingOrder = sprRend.sortingOrder+1;
@@ -909,7 +909,7 @@ public class s_Object : MonoBehaviour
 	    	{
 		    	// dir is -1 when no neighbouring cell is free, and then the cat stays put.
 		    	// Movement always uses the boss cat's move prefabs.
-		    	GameObject animObj = Instantiate(s_Prefabs.instance.pCats_Animators[kind_04boss-1].move[dir], this.transform.position, Quaternion.identity) as GameObject;
+		    	GameObject animObj = Instantiate(s_Prefabs.instance.pCats_Animators[kind_04boss-1].move[dir], this.transform.position, Quaternion.identity);
 		    	animObj.transform.parent = slv.levObj.transform;
 		    	animObj.GetComponent<Renderer>().sortingOrder = sprRend.sortingOrder; 
 		    	animObj.GetComponent<s_MovingCat>().StartMoving(dir, pX, pY);
@@ -945,7 +945,7 @@ public class s_Object : MonoBehaviour
 		    	if (dest.X != -1)
 		    	{
 						jumpStage = 0;
-		    		GameObject jumpingCat = Instantiate(pr.pCats_Animators[kind_05seller-1].move[0], this.transform.position, Quaternion.identity) as GameObject;
+		    		GameObject jumpingCat = Instantiate(pr.pCats_Animators[kind_05seller-1].move[0], this.transform.position, Quaternion.identity);
 		    		jumpingCat.transform.parent = slv.levObj.transform;
 		    		jumpingCat.GetComponent<Renderer>().sortingOrder = sprRend.sortingOrder; 
 						jumpingCat.GetComponent<s_JumpingCat>().StartAnimation(F.Point(pX, pY), dest);

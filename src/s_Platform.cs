@@ -428,7 +428,7 @@ public class s_Platform : MonoBehaviour
             Transform trL = tr.Find("light");
             if (trL == null)
             {
-                objLight = Instantiate(pLight, transform.position, transform.rotation) as GameObject;
+                objLight = Instantiate(pLight, transform.position, transform.rotation);
                 objLight.transform.parent = tr;
                 objLight.name = "light";
                 sprLight = objLight.GetComponent<SpriteRenderer>();
@@ -448,7 +448,7 @@ public class s_Platform : MonoBehaviour
             Transform trM = tr.Find("moveFx");
             if (trM == null)
             {
-                objMoveFx = Instantiate(pMoveFx, transform.position, Quaternion.identity) as GameObject;
+                objMoveFx = Instantiate(pMoveFx, transform.position, Quaternion.identity);
                 objMoveFx.transform.parent = tr;
                 objMoveFx.name = "moveFx";
 
