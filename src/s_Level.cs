@@ -123,12 +123,10 @@ public class s_Level : MonoBehaviour
 
     void InitializeRandomBirds()
     {
-        int mw = width;
-        int mh = height;
 
-        for (int i = 1; i < mw - 1; i++)
+        for (int i = 1; i < width - 1; i++)
         {
-            for (int j = 1; j < mh - 1; j++)
+            for (int j = 1; j < height - 1; j++)
             {
                 if (PlatformCreatedAndEnabled(i, j))
                 {
@@ -235,14 +233,12 @@ public class s_Level : MonoBehaviour
     {
         s_Game scIns = s_Game.instance;
         List<TPoint> result = new List<TPoint>();
-        int mw = width;
-        int mh = height;
         // 0 marks a free cell and 1 a blocked one. The border stays at 0 but is never collected.
-        int[, ] boolMap = new int[mw, mh];
+        int[, ] boolMap = new int[width, height];
 
-        for (int i = 1; i < mw - 1; i++)
+        for (int i = 1; i < width - 1; i++)
         {
-            for (int j = 1; j < mh - 1; j++)
+            for (int j = 1; j < height - 1; j++)
             {
                 boolMap[i, j] = 1;
                 if (PlatformCreatedAndEnabled(i, j) && !ObjectCreatedAndActive(i, j) && !Map[i, j].sObj.growing)
@@ -256,8 +252,8 @@ public class s_Level : MonoBehaviour
                         }
                         else
                         {
-                            int avFGrA = AvailableFieldsAroundThisCoord(i, j);
-                            if (avFGrA >= 4)
+                            int fieldsAround = AvailableFieldsAroundThisCoord(i, j);
+                            if (fieldsAround >= 4)
                                 boolMap[i, j] = 0;
                         }
                     }
@@ -297,9 +293,9 @@ public class s_Level : MonoBehaviour
             }
         }
 
-        for (int i = 1; i < mw - 1; i++)
+        for (int i = 1; i < width - 1; i++)
         {
-            for (int j = 1; j < mh - 1; j++)
+            for (int j = 1; j < height - 1; j++)
             {
                 if (boolMap[i, j] == 0)
                     result.Add(F.Point(i, j));
@@ -317,13 +313,11 @@ public class s_Level : MonoBehaviour
     {
         s_Game scIns = s_Game.instance;
         List<TPoint> result = new List<TPoint>();
-        int mw = width;
-        int mh = height;
-        int[, ] boolMap=new int[mw, mh];
+        int[, ] boolMap=new int[width, height];
 
-        for (int i = 1; i < mw - 1; i++)
+        for (int i = 1; i < width - 1; i++)
         {
-            for (int j = 1; j < mh - 1; j++)
+            for (int j = 1; j < height - 1; j++)
             {
                 boolMap[i, j] = 1;
                 if (PlatformCreatedAndEnabled(i, j) && !ObjectCreatedAndActive(i, j) && !Map[i, j].sObj.growing && !Map[i, j].boss && Map[i, j].sGate == null && !Map[i, j].snowPlace && !Map[i, j].arrow && !Map[i, j].lift && Map[i, j].kind != 21 && Map[i, j].kind != 31)
@@ -332,8 +326,8 @@ public class s_Level : MonoBehaviour
                     if (!platform.arrow && platform.sGate == null && platform.newcat == null && !platform.lift && platform.kind != 21 && platform.kind != 31)
                     {
                         // кошки ходят по местам, где не менее 4-х свободных клеток вокруг
-                        int avFGrA = AvailableFieldsAroundThisCoord(i, j);
-                        if (avFGrA >= 4)
+                        int fieldsAround = AvailableFieldsAroundThisCoord(i, j);
+                        if (fieldsAround >= 4)
                             boolMap[i, j] = 0;
                     }
                 }
@@ -370,9 +364,9 @@ public class s_Level : MonoBehaviour
             }
         }
 
-        for (int i = 1; i < mw - 1; i++)
+        for (int i = 1; i < width - 1; i++)
         {
-            for (int j = 1; j < mh - 1; j++)
+            for (int j = 1; j < height - 1; j++)
             {
                 if (boolMap[i, j] == 0)
                     result.Add(F.Point(i, j));
@@ -450,12 +444,10 @@ public class s_Level : MonoBehaviour
     {
         List<TPoint> result = new List<TPoint>();
 
-        int width1 = width;
-        int height1 = height;
 
-        for (int x = 1; x < width1 - 1; x++)
+        for (int x = 1; x < width - 1; x++)
         {
-            for (int y = 1; y < height1 - 1; y++)
+            for (int y = 1; y < height - 1; y++)
             {
                 if (ObjectCreatedAndActive(x, y))
                 {
@@ -477,12 +469,10 @@ public class s_Level : MonoBehaviour
     {
         int result = 0;
 
-        int width1 = width;
-        int height1 = height;
 
-        for (int x = 1; x < width1 - 1; x++)
+        for (int x = 1; x < width - 1; x++)
         {
-            for (int y = 1; y < height1 - 1; y++)
+            for (int y = 1; y < height - 1; y++)
             {
                 if (ObjectCreatedAndActive(x, y))
                 {
@@ -506,12 +496,10 @@ public class s_Level : MonoBehaviour
     {
         int result = 0;
 
-        int width1 = width;
-        int height1 = height;
 
-        for (int x = 1; x < width1 - 1; x++)
+        for (int x = 1; x < width - 1; x++)
         {
-            for (int y = 1; y < height1 - 1; y++)
+            for (int y = 1; y < height - 1; y++)
             {
                 if (ObjectCreatedAndActive(x, y))
                 {
@@ -535,12 +523,10 @@ public class s_Level : MonoBehaviour
         s_Game scIns = s_Game.instance;
         int result = 0;
 
-        int width1 = width;
-        int height1 = height;
 
-        for (int x = 1; x < width1 - 1; x++)
+        for (int x = 1; x < width - 1; x++)
         {
-            for (int y = 1; y < height1 - 1; y++)
+            for (int y = 1; y < height - 1; y++)
             {
                 if (ObjectCreatedAndActive(x, y))
                 {
@@ -568,12 +554,10 @@ public class s_Level : MonoBehaviour
         s_Game scIns = s_Game.instance;
         int result = 0;
 
-        int width1 = width;
-        int height1 = height;
 
-        for (int x = 1; x < width1 - 1; x++)
+        for (int x = 1; x < width - 1; x++)
         {
-            for (int y = 1; y < height1 - 1; y++)
+            for (int y = 1; y < height - 1; y++)
             {
                 if (ObjectCreatedAndActive(x, y))
                 {
@@ -615,12 +599,10 @@ public class s_Level : MonoBehaviour
     {
         int result = 0;
 
-        int width1 = width;
-        int height1 = height;
 
-        for (int x = 1; x < width1 - 1; x++)
+        for (int x = 1; x < width - 1; x++)
         {
-            for (int y = 1; y < height1 - 1; y++)
+            for (int y = 1; y < height - 1; y++)
             {
                 if (PlatformCreatedAndEnabled(x, y))
                 {
@@ -652,12 +634,10 @@ public class s_Level : MonoBehaviour
     {
         int result = 0;
 
-        int width1 = width;
-        int height1 = height;
 
-        for (int x = 1; x < width1 - 1; x++)
+        for (int x = 1; x < width - 1; x++)
         {
-            for (int y = 1; y < height1 - 1; y++)
+            for (int y = 1; y < height - 1; y++)
             {
                 if (ObjectCreatedAndActive(x, y))
                 {
@@ -700,12 +680,10 @@ public class s_Level : MonoBehaviour
         // val = 1 - not bounded, 2 - bounded, 3 - all
         int result = 0;
 
-        int width1 = width;
-        int height1 = height;
 
-        for (int x = 1; x < width1 - 1; x++)
+        for (int x = 1; x < width - 1; x++)
         {
-            for (int y = 1; y < height1 - 1; y++)
+            for (int y = 1; y < height - 1; y++)
             {
                 if (ObjectCreatedAndActive(x, y))
                 {
@@ -801,12 +779,10 @@ public class s_Level : MonoBehaviour
             case 1:
                 {
                     int objGroupKind = 21;
-                    int width1 = width;
-                    int height1 = height;
 
-                    for (int x = 1; x < width1 - 1; x++)
+                    for (int x = 1; x < width - 1; x++)
                     {
-                        for (int y = 1; y < height1 - 1; y++)
+                        for (int y = 1; y < height - 1; y++)
                         {
                             if (CheckFigure(x, y, objGroupKind, 0) && CheckFigure(x + 1, y, objGroupKind, 1) && CheckFigure(x + 2, y, objGroupKind, 2))
                             {
@@ -819,12 +795,10 @@ public class s_Level : MonoBehaviour
             case 2:
                 {
                     int objGroupKind = 22;
-                    int width1 = width;
-                    int height1 = height;
 
-                    for (int x = 1; x < width1 - 1; x++)
+                    for (int x = 1; x < width - 1; x++)
                     {
-                        for (int y = 1; y < height1 - 1; y++)
+                        for (int y = 1; y < height - 1; y++)
                         {
                             if (CheckFigure(x, y, objGroupKind, 0) && CheckFigure(x + 1, y, objGroupKind, 1) && CheckFigure(x, y + 1, objGroupKind, 2) && CheckFigure(x + 1, y + 1, objGroupKind, 3))
                             {
@@ -837,12 +811,10 @@ public class s_Level : MonoBehaviour
             case 3:
                 {
                     int objGroupKind = 23;
-                    int width1 = width;
-                    int height1 = height;
 
-                    for (int x = 1; x < width1 - 1; x++)
+                    for (int x = 1; x < width - 1; x++)
                     {
-                        for (int y = 1; y < height1 - 1; y++)
+                        for (int y = 1; y < height - 1; y++)
                         {
                             if (CheckFigure(x, y, objGroupKind, 0) && CheckFigure(x, y + 1, objGroupKind, 1) && CheckFigure(x, y + 2, objGroupKind, 2))
                             {
@@ -855,12 +827,10 @@ public class s_Level : MonoBehaviour
             case 4:
                 {
                     int objGroupKind = 24;
-                    int width1 = width;
-                    int height1 = height;
 
-                    for (int x = 1; x < width1 - 1; x++)
+                    for (int x = 1; x < width - 1; x++)
                     {
-                        for (int y = 1; y < height1 - 1; y++)
+                        for (int y = 1; y < height - 1; y++)
                         {
                             if (CheckFigure(x, y, objGroupKind, 0) && CheckFigure(x + 1, y, objGroupKind, 1) && CheckFigure(x + 2, y, objGroupKind, 2))
                             {
@@ -874,12 +844,10 @@ public class s_Level : MonoBehaviour
             case 5:
                 {
                     int objGroupKind = 25;
-                    int width1 = width;
-                    int height1 = height;
 
-                    for (int x = 1; x < width1 - 1; x++)
+                    for (int x = 1; x < width - 1; x++)
                     {
-                        for (int y = 1; y < height1 - 1; y++)
+                        for (int y = 1; y < height - 1; y++)
                         {
                             if (CheckFigure(x, y, objGroupKind, 0) && CheckFigure(x, y + 1, objGroupKind, 1) && CheckFigure(x, y + 2, objGroupKind, 2))
                             {
@@ -931,12 +899,10 @@ public class s_Level : MonoBehaviour
     {
         int count = 0;
         int notClean = 0;
-        int width1 = width;
-        int height1 = height;
 
-        for (int x = 1; x < width1 - 1; x++)
+        for (int x = 1; x < width - 1; x++)
         {
-            for (int y = 1; y < height1 - 1; y++)
+            for (int y = 1; y < height - 1; y++)
             {
                 if (PlatformCreatedAndEnabled(x, y))
                 {
