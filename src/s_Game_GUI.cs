@@ -54,10 +54,10 @@ public class s_Game_GUI : MonoBehaviour {
 				this.sDialog.dialogIndex = lev.sLevOpt.dialogIndex;
 			this.timedLevel = false;
 			// A level is timed when row 0 of award2values lists its one-based number.
-			int roCount = s_Awards.award2values.GetLength(1);
-			int n2;
-			for (n2 = 0;n2 < roCount;n2++) {
-				if (s_Awards.award2values[0,n2] == s_Player.level + 1)
+			int rowLength = s_Awards.award2values.GetLength(1);
+			int i;
+			for (i = 0;i < rowLength;i++) {
+				if (s_Awards.award2values[0,i] == s_Player.level + 1)
 					this.timedLevel = true;
 			}
 		}

@@ -77,8 +77,8 @@ public class s_Map_Levels : MonoBehaviour
 			{
 				// Each marker follows the sine wave shifted by animInterval per index; e.g.
 				// interval 0.1 puts marker 10 one radian behind marker 0.
-				float cnt = Mathf.Sin(timeCounter + i0 * animInterval) * animRange;
-				sLevObjs[i0].tr.localPosition = sLevObjs[i0].startPos + new Vector3(0.0f, cnt, 0.0f);
+				float offsetY = Mathf.Sin(timeCounter + i0 * animInterval) * animRange;
+				sLevObjs[i0].tr.localPosition = sLevObjs[i0].startPos + new Vector3(0.0f, offsetY, 0.0f);
 			}
 		}
 	}
