@@ -26,7 +26,7 @@ public class s_TrackBar : MonoBehaviour {
 	/// Called every frame the pointer is over the bar, with the world point under it.
 	/// </summary>
 	public void UpdateMouse(Vector3 iHitPoint) {
-		if (Input.GetButtonDown("Fire1") && s_Common.CheckMouseBlock(TCheckMouseBlock.Options) && s_Common.isOptionsNow == 2) {
+		if (Input.GetButtonDown("Fire1") && s_Common.CheckMouseBlock(TCheckMouseBlock.Options) && s_Common.isOptionsNow == (int)TOptionsNow.On) {
 			float v = (iHitPoint.x - transform.position.x - this.minX) / (this.maxX - this.minX);
 			if (v < 0f)
 				v = 0f;
